@@ -1,0 +1,10 @@
+namespace QUAVILIO.Products.Mobile.ViewModels
+{
+    public class MarqueeTestViewModel : BaseViewModel
+    {
+        public MarqueeTestViewModel()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,87 @@
+using System;
+using Microsoft.AppCenter.Analytics;
+using QUAVILIO.Products.Mobile.Models;
+using QUAVILIO.Products.Mobile.Resources;
+using QUAVILIO.Products.Mobile.Services;
+using QUAVILIO.Products.Mobile.Utilities;
+using Xamarin.Forms;
+using Xamarin.Forms.PlatformConfiguration;
+using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
+using Xamarin.Forms.Xaml;
+
+namespace QUAVILIO.Products.Mobile.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class TimeOffRequestsPage : ContentPage
+    {
+        public TimeOffRequestsPage()
+        {
+            InitializeComponent();
+            // Keeps the content clear of the notch and home indicator on iOS.
+            On<iOS>().SetUseSafeArea(true);
+        }
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            TitleView titleView = new TitleView();
+            titleView.SetTitle(AppResources.ResourceManager.GetString("NavigationTimeOffRequests"), this);
+            // This runs every time the page appears, so coming back from the new-request page
+            // reloads the list.
+            GetTimeOff();
+
+            Analytics.TrackEvent("TimeOffRequest Page Loaded", null);
+        }
+
+        private async void NewTimeOffRequest_Clicked(object sender, EventArgs e)
+        {
+            await Shell.Current.Navigation.PushAsync(new TimeOffRequestNewPage());
+        }
+
+        protected void ListItems_Refreshing(object sender, EventArgs e)
+        {
+            // GetTimeOff returns at its first await, so EndRefresh stops the pull-to-refresh
+            // spinner before the data arrives; the overlay indicator started in GetTimeOff covers
+            // the rest of the wait.
+            GetTimeOff();
+            TimeOffRequestList.EndRefresh();
+        }
+
+        private async void GetTimeOff()
+        {
+            #region
+            
+            ActivityIndicators.StartActivityIndicator(ActivityIndicator, ContentStack, ActivityStack);
+            
+            #endregion
+
+            WebService webService = new WebService();
+            try
+            {
+                TimeOffRoot timeOfDetailsEventsList = await webService.GetTimeOff();
+
+                // When Success is false, the list keeps whatever it showed before.
+                if (timeOfDetailsEventsList.Success)
+                {
+                    TimeOffRequestList.ItemsSource = timeOfDetailsEventsList.Data.DetailEvents;
+                }
+            }
+            catch (Exception ex)
+            {
+                #region
+                
+                var crashes = new AppCenterExceptionHandler(ex);
+                crashes.Save();
+                
+                #endregion
+            }
+
+            #region
+
+            // This runs after both success and a caught exception, so the overlay always clears.
+            ActivityIndicators.StopActivityIndicator(ActivityIndicator, ContentStack, ActivityStack);
+            
+            #endregion
+        }
+    }
+}

@@ -1,0 +1,21 @@
+using QUAVILIO.Products.Mobile.Models;
+using QUAVILIO.Products.Mobile.Services;
+using QUAVILIO.Products.Mobile.ViewModels;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using Plugin.Calendar.Models;
+using QUAVILIO.Products.Mobile.Views;
+using System.Windows.Input;
+
+namespace QUAVILIO.Products.Mobile.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class TimeOffWorksheet : ContentPage
+    {
+		/// <summary>
+		/// Each read of this property builds a new Command, which passes its string
+		/// CommandParameter to OnTap.
+		/// </summary>
+		public ICommand TapCommand => new Command<string>(OnTap);
+	}
+}
