@@ -4,7 +4,7 @@ namespace QUAVILIO.Products.Mobile.Utilities
 {
     public static class StringExtensions
     {
-        public static string AddColonSpace(string input)
+        public static string AddColonSpace(this string input)
         {
             return input + ": ";
         }

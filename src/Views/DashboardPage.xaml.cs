@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using QUAVILIO.Products.Mobile.Utilities;
 using QUAVILIO.Products.Mobile.Models;
 using QUAVILIO.Products.Mobile.Services;
@@ -54,6 +55,10 @@ namespace QUAVILIO.Products.Mobile.Views
             if (Preferences.Get("IsLoggedIn", false))
             {
                 GetScheduleSummary();
+                if (Preferences.Get("NumericBuildVersion", 0) >= Constants.Versions.HotNewsMinimum)
+                {
+                    GetHotNews();
+                }
             }
         }
 
@@ -170,6 +175,26 @@ namespace QUAVILIO.Products.Mobile.Views
             }
         }
 
+
+        /// <summary>
+        /// Shows the server's hot news messages in one line; with none the label stays empty.
+        /// </summary>
+        private async void GetHotNews()
+        {
+            try
+            {
+                HotNewsRoot hotNews = await new WebService().GetHotNews();
+                if (hotNews.Success)
+                {
+                    HotNews.Text = string.Join("  •  ", hotNews.Data.Select(message => message.MessageBody));
+                }
+            }
+            catch (Exception hotNewsException)
+            {
+                AppCenterExceptionHandler appCenterExceptionHandler = new Utilities.AppCenterExceptionHandler(hotNewsException);
+                appCenterExceptionHandler.Save();
+            }
+        }
 
         /// <summary>
         /// This is async void and OnAppearing does not await it. Every exception is caught here,

@@ -2,9 +2,11 @@ using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using QUAVILIO.Products.Mobile.Resources;
+using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
+using Page = Xamarin.Forms.PlatformConfiguration.iOSSpecific.Page;
 using QUAVILIO.Products.Mobile.Models;
-using QUAVILIO.Products.Mobile.ViewModel;
+using QUAVILIO.Products.Mobile.ViewModels;
 using QUAVILIO.Products.Mobile.Services;
 using QUAVILIO.Products.Mobile.Utilities;
 

@@ -10,7 +10,6 @@ using Xamarin.Forms.DebugRainbows;
 
 namespace QUAVILIO.Products.Mobile.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class SchedulesPage : ContentPage
     {
         private StackLayout ContentStack;
@@ -76,13 +75,27 @@ namespace QUAVILIO.Products.Mobile.Views
         private ActivityIndicator ActivityIndicator;
 
         /// <summary>
-        /// The activity indicator is created running and visible, and it stays over the content
-        /// until other code hides it.
+        /// Days after the Monday shown: the week runs Monday to Sunday.
         /// </summary>
-        public SchedulesPage()
-        {
-            InitializeComponent();
-        }
+        private const int DaysToAdd = 6;
+
+        /// <summary>
+        /// Adherence timeline: units per minute, so an hour is adherenceHourWidth (60 x ratio) wide.
+        /// An hour-label row sits on top of the alternating hour boxes; the schedule bars fill the
+        /// upper half of the boxes and the actual adherence bars the lower half.
+        /// </summary>
+        private const double adherenceBarLengthRatio = 2;
+        private const float adherenceHourWidth = (float)(60 * adherenceBarLengthRatio);
+        private const double adherenceLabelY = 0;
+        private const double adherenceLabelHeight = 20;
+        private const double adherenceLabelFontSize = 10;
+        private const double adherenceAlternatingBoxHeight = 50;
+        private const double adherenceTotalHeight = adherenceLabelHeight + adherenceAlternatingBoxHeight;
+        private const double adherenceDividerWidth = 1;
+        private const double adherenceScheduleY = adherenceLabelHeight + 5;
+        private const double adherenceScheduleHeight = 20;
+        private const double adherenceBarY = adherenceScheduleY + adherenceScheduleHeight;
+        private const double adherenceBarHeight = 20;
 
         /// <summary>
         /// Day rows use a fixed pair layout: day N takes row 2(N-1) for its name and date, and row

@@ -14,6 +14,8 @@ using ZXing.Net.Mobile.Forms;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Forms.Internals;
 using Microsoft.AppCenter.Analytics;
+using Xamarin.Forms.Xaml;
+using QUAVILIO.Products.Mobile.Interfaces;
 
 namespace QUAVILIO.Products.Mobile.Views
 {

@@ -12,6 +12,37 @@ namespace QUAVILIO.Products.Mobile.Views
 {
     public partial class TimeOffRequestNewPage : ContentPage
     {
+        private Label TimeOffRequestRequestType;
+        private Label TimeOffRequestStartDate;
+        private Label TimeOffRequestStartTime;
+        private Label TimeOffRequestEndDate;
+        private Label TimeOffRequestEndTime;
+        private Label TimeOffRequestRecurrancePattern;
+        private Label TimeOffRequestExplanation;
+        private Picker EventTypePicker;
+        private DatePicker StartDate;
+        private DatePicker EndDate;
+        private TimePicker StartTime;
+        private TimePicker EndTime;
+        private Frame EventPickerFrame;
+        private Frame StartDatePickerFrame;
+        private Frame StartTimePickerFrame;
+        private Frame EndDatePickerFrame;
+        private Frame EndTimePickerFrame;
+        private Frame ExplanationFrame;
+        private Frame EveryDayFrame;
+        private Frame SelectedDayFrame;
+        private Frame DaySelectionFrame;
+        private StackLayout SegContent;
+        private Button SundayButton;
+        private Button MondayButton;
+        private Button TuesdayButton;
+        private Button WednesdayButton;
+        private Button ThursdayButton;
+        private Button FridayButton;
+        private Button SaturdayButton;
+        private Editor Explanation;
+
         /// <summary>
         /// Builds the page in code; called once, before any handler can fire, since handlers
         /// reference these fields.

@@ -8,6 +8,7 @@ using QUAVILIO.Products.Mobile.Services;
 using QUAVILIO.Products.Mobile.Utilities;
 using QUAVILIO.Products.Mobile.ViewModels;
 using Xamarin.Forms;
+using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;
 

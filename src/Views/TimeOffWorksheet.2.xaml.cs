@@ -3,13 +3,12 @@ using QUAVILIO.Products.Mobile.Services;
 using QUAVILIO.Products.Mobile.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Plugin.Calendar.Models;
+using Xamarin.Plugin.Calendar.Models;
 using QUAVILIO.Products.Mobile.Views;
 using System.Windows.Input;
 
 namespace QUAVILIO.Products.Mobile.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TimeOffWorksheet : ContentPage
     {
 		/// <summary>
@@ -17,5 +16,10 @@ namespace QUAVILIO.Products.Mobile.Views
 		/// CommandParameter to OnTap.
 		/// </summary>
 		public ICommand TapCommand => new Command<string>(OnTap);
+
+		/// <summary>
+		/// Opens the route given as the tapped item's parameter.
+		/// </summary>
+		void OnTap(string route) => Shell.Current.GoToAsync(route);
 	}
 }

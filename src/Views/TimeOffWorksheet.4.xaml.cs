@@ -4,18 +4,9 @@ using Xamarin.Forms.Xaml;
 
 namespace QUAVILIO.Products.Mobile.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TimeOffWorksheet : ContentPage
     {
         private TimeOffWorksheetModel _viewModel;
-        public TimeOffWorksheet()
-        {
-            InitializeComponent();
-            // Set after InitializeComponent so XAML-built controls exist and bind to this model;
-            // the field keeps a typed reference to the same instance.
-            BindingContext = _viewModel = new TimeOffWorksheetModel();
-        }
-
         private static DataTemplate CreateTextItemTemplate()
         {
             // The factory runs for each list item, so every row gets its own StackLayout and

@@ -5,14 +5,8 @@ using Xamarin.Forms.Xaml;
 
 namespace QUAVILIO.Products.Mobile.Views
 {
-	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class TimeOffWorksheet : ContentPage
 	{
-		public TimeOffWorksheet()
-		{
-			InitializeComponent();
-		}
-
 		/// <summary>
 		/// Each read of this property builds a new DataTemplate. The template then calls the
 		/// factory once per item, so each item gets its own frame and bindings.

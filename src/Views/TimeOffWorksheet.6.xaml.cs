@@ -1,18 +1,11 @@
-using QUAVILIO.Common.Portable.DataObjects;
 using QUAVILIO.Products.Mobile.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace QUAVILIO.Products.Mobile.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class TimeOffWorksheet : ContentPage
     {
-        public TimeOffWorksheet()
-        {
-            InitializeComponent();
-        }
-
         private static DataTemplate CreateEmptyItemTemplate()
         {
             return new DataTemplate(() =>

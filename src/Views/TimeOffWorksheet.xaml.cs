@@ -9,6 +9,7 @@ using QUAVILIO.Products.Mobile.Utilities;
 using QUAVILIO.Products.Mobile.Models.CalendarPartition;
 using QUAVILIO.Products.Mobile.Models.CalendarPartition.PtoClassificationBidRoundParticipant;
 using Microsoft.AppCenter.Analytics;
+using QUAVILIO.Products.Mobile.ViewModels;
 
 namespace QUAVILIO.Products.Mobile.Views
 {
@@ -22,6 +23,9 @@ namespace QUAVILIO.Products.Mobile.Views
             // Keeps content clear of the notch and home indicator on iOS; other platforms ignore
             // it.
             On<iOS>().SetUseSafeArea(true);
+            // Set after InitializeComponent so XAML-built controls exist and bind to this model;
+            // the field keeps a typed reference to the same instance.
+            BindingContext = _viewModel = new TimeOffWorksheetModel();
         }
         #endregion
         #region ContentPage Methods
