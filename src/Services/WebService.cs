@@ -175,8 +175,8 @@ namespace QUAVILIO.Products.Mobile.Services
         public Task<CalendarPartitionTimeOffRule> GetCalendarPartitionTimeOffRule(int calendarId, int timeOffRuleId) =>
             Get<CalendarPartitionTimeOffRule>(Constants.RESTCall.CalendarPartitionTimeOffRule, ("calendarId", calendarId), ("timeOffRuleId", timeOffRuleId));
 
-        public Task<BidRoundParticipantAvailablePTO> GetCalendarPartitionPtoClassificationBidRoundParticipant_BidRoundParticipantAvailablePTO(int calendarId) =>
-            Get<BidRoundParticipantAvailablePTO>(Constants.RESTCall.CalendarPartitionPtoClassificationBidRoundParticipant, ("calendarId", calendarId), ("agentId", AgentId));
+        public Task<BidRoundParticipantAvailablePTO> GetCalendarPartitionPtoClassificationBidRoundParticipant_BidRoundParticipantAvailablePTO(int bidRoundId) =>
+            Get<BidRoundParticipantAvailablePTO>(Constants.RESTCall.CalendarPartitionPtoClassificationBidRoundParticipant, ("bidRoundId", bidRoundId), ("agentId", AgentId));
 
         #endregion
 
