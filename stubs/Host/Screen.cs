@@ -81,6 +81,7 @@ public sealed partial class Phone
 
     static string? Describe(Element element) => element switch
     {
+        Label label when label.Parent is AbsoluteLayout => null, // a timeline's hour ruler
         Label label when !string.IsNullOrEmpty(label.Text) || label.FormattedText != null => $": {label.Text ?? label.FormattedText?.ToString()}",
         Entry entry => $" [entry]: {(entry.IsPassword ? new string('*', entry.Text?.Length ?? 0) : entry.Text)}",
         Editor editor => $" [editor]: {editor.Text}",
