@@ -45,6 +45,7 @@ namespace QUAVILIO.Products.Mobile.Models.CalendarPartition.PtoClassificationBid
         [JsonProperty("LikelihoodPartitionColor", NullValueHandling = NullValueHandling.Ignore)]
         public string LikelihoodPartitionColorCode { get; set; } = string.Empty;
 
+        [JsonIgnore]
         public Color LikelihoodPartitionColor => Color.FromHex(LikelihoodPartitionColorCode);
     }
 
