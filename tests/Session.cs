@@ -44,6 +44,13 @@ public sealed class Session : IDisposable
 
     public string Do(string command) => Phone.Do(command);
 
+    /// <summary>Waits for a call made on the UI thread, which its continuations come back to.</summary>
+    public T Wait<T>(Task<T> task)
+    {
+        Phone.Loop.RunUntil(() => task.IsCompleted, Phone.Timeout, "a call");
+        return task.GetAwaiter().GetResult();
+    }
+
     public Page Page => Phone.TopPage;
 
     /// <summary>A view of the page on screen by its name (x:Name or field).</summary>
