@@ -68,7 +68,7 @@ public class SchedulesTests
         Assert.Equal(new[] { "#FF6FA500", "#FF6FA500", "#FFFFD800" },
                      monday.Where(b => b.GestureRecognizers.Count > 0).Select(b => b.BackgroundColor.ToHex()));
         Assert.Equal(2, monday.Count(b => b.BackgroundColor.ToHex() == "#FF00B200"));
-        Assert.Empty(session.View<AbsoluteLayout>("DaySixAdherence").Children.OfType<BoxView>().Where(b => b.GestureRecognizers.Count > 0));
+        Assert.DoesNotContain(session.View<AbsoluteLayout>("DaySixAdherence").Children.OfType<BoxView>(), b => b.GestureRecognizers.Count > 0);
         Assert.True(session.View<Frame>("DayOneAdherenceFrame").IsVisible);
         Assert.False(session.View<Frame>("DayOneShiftFrame").IsVisible);
         Assert.Equal(new[] { "Work", "Phone", "Lunch", "Vacation", "Personal", "Sick", "Absent" },

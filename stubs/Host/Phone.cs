@@ -17,7 +17,7 @@ public sealed partial class Phone : IDisposable
     Shell? _shell;
     bool _realizeQueued;
 
-    public static TimeSpan Timeout { get; set; } = TimeSpan.FromSeconds(15);
+    public static TimeSpan Timeout { get; set; } = TimeSpan.FromSeconds(45); // longer than a web call may take
 
     public UiLoop Loop { get; } = new();
     public App App { get; private set; } = null!;

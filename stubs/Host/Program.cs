@@ -10,5 +10,5 @@ while (Console.ReadLine() is { } line && line.Trim() != "quit")
     if (line.Trim().Length == 0) continue;
     Console.WriteLine("> " + line);
     try { Console.Write(phone.Do(line)); }
-    catch (ArgumentException e) { Console.WriteLine(e.Message); }
+    catch (Exception e) when (e is ArgumentException or FormatException or TimeoutException) { Console.WriteLine(e.Message); }
 }
