@@ -58,7 +58,8 @@ public sealed partial class Phone
         var page = TopPage;
         var text = new StringBuilder();
         string title = (Shell.GetTitleView(page) as Layout<View>)?.Children.OfType<Label>().FirstOrDefault()?.Text ?? page.Title ?? "";
-        text.AppendLine($"== {page.GetType().Name}{(page is PopupPage ? " (popup)" : "")}{(title.Length > 0 ? ": " + title : "")} ==");
+        string under = page is PopupPage ? " (popup)" : _modals.Pages.Count > 0 ? $" (over {Visible(App.MainPage).GetType().Name})" : "";
+        text.AppendLine($"== {page.GetType().Name}{(title.Length > 0 ? ": " + title : "")}{under} ==");
         if (App.MainPage is Shell shell && page is not PopupPage && _modals.Pages.Count == 0)
             text.AppendLine("flyout: " + string.Join(" | ", shell.Items.SelectMany(i => i.Items).SelectMany(s => s.Items).Select(c => c.Route)));
         foreach (var toolbarItem in ToolbarItems()) text.AppendLine($"{toolbarItem.Text} [toolbar]");
