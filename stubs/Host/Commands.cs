@@ -87,7 +87,6 @@ public sealed partial class Phone
     {
         var items = Items();
         var found = items.FirstOrDefault(i => i.Name == name && (row == 0 || i.Row == row))
-                    ?? items.FirstOrDefault(i => i.Line.TrimStart(' ', ':') == name && (row == 0 || i.Row == row))
                     ?? items.FirstOrDefault(i => i.Line.EndsWith(": " + name) && (row == 0 || i.Row == row));
         if (found != null) return found.View;
         if (all && FieldNames(TopPage).FirstOrDefault(f => f.Value == name).Key is { } hidden) return hidden;

@@ -39,7 +39,6 @@ public sealed partial class Phone : IDisposable
         var phone = new Phone();
         phone.Invoke(() =>
         {
-            PopupNavigation.Instance.PopAllAsync(false);
             var app = new App();
             Application.SetCurrentApplication(app);
             phone.App = app;

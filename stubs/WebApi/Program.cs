@@ -244,15 +244,18 @@ class Routes(JsonObject data)
         return handle(Enumerable.Range(0, (end.Value - start.Value).Days + 1).Select(d => start.Value.AddDays(d)).ToList());
     }
 
-    /// <summary>The weekly pattern's intervals on one date, with their event types.</summary>
-    IEnumerable<(DateTime Start, DateTime End, JsonObject Entry, JsonObject Type)> Intervals(string pattern, DateTime day) =>
+    /// <summary>A weekly pattern's intervals on one date.</summary>
+    IEnumerable<(DateTime Start, DateTime End, JsonObject Entry)> Intervals(string pattern, DateTime day) =>
         data[pattern]![day.DayOfWeek.ToString()]!.AsArray().OfType<JsonObject>().Select(e => (
             day + TimeSpan.Parse(Text(e, "Start")!, CultureInfo.InvariantCulture),
-            day + TimeSpan.Parse(Text(e, "End")!, CultureInfo.InvariantCulture),
-            e, Find(Array("eventTypes"), "ExceptionTypeId", Number(Text(e, "ExceptionTypeId")))!));
+            day + TimeSpan.Parse(Text(e, "End")!, CultureInfo.InvariantCulture), e));
+
+    /// <summary>The scheduled intervals on one date, with their event types.</summary>
+    IEnumerable<(DateTime Start, DateTime End, JsonObject Entry, JsonObject Type)> Scheduled(DateTime day) =>
+        Intervals("weeklySchedule", day).Select(i => (i.Start, i.End, i.Entry, Find(Array("eventTypes"), "ExceptionTypeId", Number(Text(i.Entry, "ExceptionTypeId")))!));
 
     IResult ScheduleSummary(List<DateTime> days) => Ok(days
-        .Select(day => (day, work: Intervals("weeklySchedule", day).Where(i => (bool)i.Type["IsWork"]!).ToList()))
+        .Select(day => (day, work: Scheduled(day).Where(i => (bool)i.Type["IsWork"]!).ToList()))
         .Where(d => d.work.Count > 0)
         .Select(d => new
         {
@@ -263,7 +266,7 @@ class Routes(JsonObject data)
     IResult ScheduleAdherence(JsonObject agent, List<DateTime> days) => Ok(new
     {
         scheduleDays = System.Array.Empty<object>(),
-        scheduleIntervals = days.SelectMany(day => Intervals("weeklySchedule", day).Select(i => new
+        scheduleIntervals = days.SelectMany(day => Scheduled(day).Select(i => new
         {
             AgentID = Number(Text(agent, "AgentId")),
             ExceptionTypeID = Number(Text(i.Type, "ExceptionTypeId")),
@@ -275,10 +278,14 @@ class Routes(JsonObject data)
             ExceptionTypeName = Text(i.Type, "Name"),
             ScheduleDate = day.ToString(Stamp)
         })).ToArray(),
-        adherenceIntervals = days.SelectMany(day => data["adherencePattern"]![day.DayOfWeek.ToString()]!.AsArray().OfType<JsonObject>().Select(e =>
+        adherenceIntervals = days.SelectMany(day => Intervals("adherencePattern", day).Select(i => new
         {
-            DateTime start = day + TimeSpan.Parse(Text(e, "Start")!, CultureInfo.InvariantCulture), end = day + TimeSpan.Parse(Text(e, "End")!, CultureInfo.InvariantCulture);
-            return new { AgentId = Number(Text(agent, "AgentId")), StartTime = start.ToString(Stamp), EndTime = end.ToString(Stamp), Duration = (end - start).TotalHours, Color = Text(e, "Color"), ScheduleDate = day.ToString(Stamp) };
+            AgentId = Number(Text(agent, "AgentId")),
+            StartTime = i.Start.ToString(Stamp),
+            EndTime = i.End.ToString(Stamp),
+            Duration = (i.End - i.Start).TotalHours,
+            Color = Text(i.Entry, "Color"),
+            ScheduleDate = day.ToString(Stamp)
         })).ToArray()
     });
 
