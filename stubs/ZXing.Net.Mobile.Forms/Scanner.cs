@@ -29,9 +29,11 @@ namespace ZXing.Net.Mobile.Forms
 
     public class ZXingScannerPage : ContentPage
     {
-        public ZXingScannerPage(ZXing.Mobile.MobileBarcodeScanningOptions options = null) => Options = options;
+        /// <summary>The options say what to decode; the stand-in camera hands over text as it is.</summary>
+        public ZXingScannerPage(ZXing.Mobile.MobileBarcodeScanningOptions options = null)
+        {
+        }
 
-        public ZXing.Mobile.MobileBarcodeScanningOptions Options { get; }
         public bool IsScanning { get; set; }
         public event ScanResultDelegate OnScanResult;
 
