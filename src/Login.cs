@@ -119,7 +119,7 @@ namespace QUAVILIO.Products.Mobile
 					int parsedPort = int.Parse(Preferences.Get("Port", "0"));
 
 					string parsedUserName = Preferences.Get("UserName", string.Empty);
-					string parsedPassword = Preferences.Get("Password", string.Empty);
+					string parsedPassword = await SecureStorage.GetAsync("Password") ?? string.Empty;
 
 					// if the webservice was configure
 					if (parsedServiceAddress != string.Empty
@@ -214,7 +214,8 @@ namespace QUAVILIO.Products.Mobile
 													DeviceInfo.Idiom.ToString(),
 													true);
 
-												//Register to listen for push notifications
+												//Register to listen for push notifications, once however often the agent signs in
+												CrossAzurePushNotification.Current.OnNotificationReceived -= PushOnNotificationReceived;
 												CrossAzurePushNotification.Current.OnNotificationReceived += PushOnNotificationReceived;
 											}
 											break;
@@ -288,7 +289,7 @@ namespace QUAVILIO.Products.Mobile
 		/// </summary>
 		/// <param name="source"></param>
 		/// <param name="e"></param>
-		void PushOnNotificationReceived(object source, AzurePushNotificationDataEventArgs e)
+		static void PushOnNotificationReceived(object source, AzurePushNotificationDataEventArgs e)
 		{
             try
             {
@@ -347,9 +348,10 @@ namespace QUAVILIO.Products.Mobile
 
 				 });
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+				AppCenterExceptionHandler pushExceptionHandler = new AppCenterExceptionHandler(ex);
+				pushExceptionHandler.Save();
             }
         }
 

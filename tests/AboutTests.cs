@@ -45,7 +45,8 @@ public class AboutTests
         session.Do("tap Edit");
 
         session.Do($"photo {file}");
-        session.Do("tap Take photo");
+        Assert.Contains("AgentImage [image]: (picture)", session.Do("tap Take photo"));
+        Assert.Contains("AgentImage [image]: (picture)", session.Do("tap Choose photo"));
         session.Do("tap Save");
 
         Assert.Equal(AppResources.AlertMessagePhotoSubmitted, session.Popup());

@@ -23,6 +23,7 @@ public sealed class Session : IDisposable
     public Session(string? userName = "jsmith", string password = "123456")
     {
         Preferences.Clear();
+        SecureStorage.RemoveAll();
         _server = StandInServer.Create(new[] { "--urls", "http://127.0.0.1:0" });
         _server.StartAsync().GetAwaiter().GetResult();
         ServerAddress = _server.Urls.Single();

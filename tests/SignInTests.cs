@@ -18,6 +18,7 @@ public class SignInTests
         Assert.Contains("flyout: DashboardPage | NotificationsPage | SchedulesPage | TimeOffRequestsPage | MemosPage | "
                         + "LateCheckInPage | AbsenteeCheckInPage | SettingsPage | AboutPage | TimeOffWorksheet", session.Do("show"));
         Assert.Equal("jsmith", Preferences.Get("UserName", ""));
+        Assert.Equal("", Preferences.Get("Password", ""));
         Assert.Equal(1001, Preferences.Get("AgentId", 0));
         Assert.NotEqual("", Preferences.Get("AuthToken", ""));
         Assert.True(Preferences.Get("IsLoggedIn", false));
@@ -103,6 +104,11 @@ public class SignInTests
         session.Do("scan https://example.com/not-a-configuration");
 
         Assert.Equal(AppResources.AlertMessageInValidQRCode, session.Popup());
+
+        session.Do("tap Scan code");
+        session.Do("scan QUAVILIOCommunityMobileAppConfig|http://127.0.0.1|QUAVILIOCommunityMobileAppConfig");
+
+        Assert.Equal(AppResources.AlertMessageInValidQRCode, session.Popup());
     }
 
     [Fact]
@@ -124,17 +130,24 @@ public class SignInTests
         session.Do("tap Save");
 
         Assert.Equal(new QUAVILIO.Products.Mobile.Themes.LightTheme()["PageBackgroundColor"], Application.Current.Resources["PageBackgroundColor"]);
+
+        session.Do("go SettingsPage");
+        session.Do("tap buttoncancel.png");
+        Assert.IsType<DashboardPage>(session.Page);
     }
 
     [Fact]
-    public void APushMessageAfterSignInShowsTheInfoPopup()
+    public void APushMessageAfterSignInShowsTheInfoPopupOnceAfterSigningInAgain()
     {
         using var session = new Session();
+        session.Do("go SettingsPage");
+        session.Do("tap Save");
 
         Assert.Equal(new[] { Preferences.Get("DeviceGuid", "") }, CrossAzurePushNotification.Current.Tags);
         session.Do("push \"Shift change\" Your shift starts at 10:00");
 
         Assert.Equal("Shift change", session.Text("TitleLabel"));
         Assert.Equal("Your shift starts at 10:00", session.Popup());
+        Assert.IsType<DashboardPage>(session.Page);
     }
 }

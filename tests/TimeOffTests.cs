@@ -59,6 +59,9 @@ public class TimeOffTests
 
         Assert.Equal("Time off cannot be requested from 2026-12-24 to 2026-12-26: blackout period.", session.Popup());
         Assert.IsType<TimeOffRequestNewPage>(session.Page);
+
+        session.Do("tap buttoncancel.png");
+        Assert.IsType<TimeOffRequestsPage>(session.Page);
     }
 
     [Fact]

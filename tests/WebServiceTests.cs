@@ -33,10 +33,10 @@ public class WebServiceTests
     {
         using var session = SignedOut(out var webService);
         Preferences.Set("UserName", "jsmith");
-        Preferences.Set("Password", "wrong");
+        SecureStorage.SetAsync("Password", "wrong");
 
         var refused = session.Wait(webService.PostAuthenticateEx());
-        Preferences.Set("Password", "123456");
+        SecureStorage.SetAsync("Password", "123456");
         var accepted = session.Wait(webService.PostAuthenticateEx());
 
         Assert.False(refused.Success);

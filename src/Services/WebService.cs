@@ -32,17 +32,18 @@ namespace QUAVILIO.Products.Mobile.Services
 
         public Task<VersionRoot> GetVersion() => Get<VersionRoot>(Constants.RESTCall.Version);
 
-        public Task<AuthenticateRoot> PostAuthenticate() => Post<AuthenticateRoot>(Constants.RESTCall.Authenticate, Credentials());
+        public async Task<AuthenticateRoot> PostAuthenticate() => await Post<AuthenticateRoot>(Constants.RESTCall.Authenticate, await Credentials());
 
-        public Task<AuthenticateRoot> PostAuthenticateEx() => Post<AuthenticateRoot>(Constants.RESTCall.AuthenticateEx, Credentials());
+        public async Task<AuthenticateRoot> PostAuthenticateEx() => await Post<AuthenticateRoot>(Constants.RESTCall.AuthenticateEx, await Credentials());
 
         /// <summary>
-        /// The password leaves the device encrypted; the AuthString identifies the app.
+        /// The password, kept in the device's secure storage, leaves the device encrypted; the
+        /// AuthString identifies the app.
         /// </summary>
-        static object Credentials() => new
+        static async Task<object> Credentials() => new
         {
             UserName = Preferences.Get("UserName", string.Empty),
-            Password = new Cryptography().EncryptBase64(Preferences.Get("Password", string.Empty)),
+            Password = new Cryptography().EncryptBase64(await SecureStorage.GetAsync("Password") ?? string.Empty),
             Constants.Config.AuthString
         };
 

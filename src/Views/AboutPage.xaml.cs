@@ -89,14 +89,16 @@ namespace QUAVILIO.Products.Mobile.Views
             if (Device.RuntimePlatform != "UWP")
             {
                 // The edit button is shown only when the build number is 500000000 or higher and
-                // photo upload is enabled. When upload is disabled on a new enough build, this
-                // block does not set EditFrame, so it keeps whatever visibility it had before; the
-                // XAML default is hidden.
+                // photo upload is enabled.
                 if (Preferences.Get("NumericBuildVersion", 0) >= 500000000)
                 {
                     if (Preferences.Get("EnablePhotoUpload", true))
                     {
                         EditFrame.IsVisible = true;
+                    }
+                    else
+                    {
+                        EditFrame.IsVisible = false;
                     }
                 }
                 else
@@ -145,7 +147,7 @@ namespace QUAVILIO.Products.Mobile.Views
                     AgentTitle.Text = agent.Data.Title;
                     Email.Text = agent.Data.EmailAddress;
                     HireDate.Text = agent.Data.HireDateString;
-                    Role.Text = "Agent";
+                    Role.Text = Preferences.Get("Role", 100) == 200 ? AppResources.AboutSupervisor : AppResources.AboutAgent;
                     LoginTime.Text = agent.Data.LoginTimeString;
                 }
             }

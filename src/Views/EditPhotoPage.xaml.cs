@@ -121,17 +121,18 @@ namespace QUAVILIO.Products.Mobile.Views
                     return;
                 }
 
-                AgentImage.Source = ImageSource.FromStream(() => myTakenPicture.GetStream());
-
                 // The rotated stream is copied so the uploaded bytes keep the orientation the user
-                // saw. The copy must finish before Dispose, which releases the media file behind
-                // the stream.
+                // saw, and the preview shows those bytes: the media file behind the stream is
+                // released once they are read, even when the copy fails.
+                using (myTakenPicture)
+                using (var rotatedStream = myTakenPicture.GetStreamWithImageRotatedForExternalStorage())
                 using (var stream = new MemoryStream())
                 {
-                    myTakenPicture.GetStreamWithImageRotatedForExternalStorage().CopyTo(stream);
-                    myTakenPicture.Dispose();
+                    rotatedStream.CopyTo(stream);
                     UploadedImage = stream.ToArray();
                 }
+
+                AgentImage.Source = ImageSource.FromStream(() => new MemoryStream(UploadedImage));
 
                 isNewImage = true;
             }
@@ -184,14 +185,15 @@ namespace QUAVILIO.Products.Mobile.Views
                     return;
                 }
 
-                AgentImage.Source = ImageSource.FromStream(() => myChosenPicture.GetStream());
-
+                using (myChosenPicture)
+                using (var rotatedStream = myChosenPicture.GetStreamWithImageRotatedForExternalStorage())
                 using (var stream = new MemoryStream())
                 {
-                    myChosenPicture.GetStreamWithImageRotatedForExternalStorage().CopyTo(stream);
-                    myChosenPicture.Dispose();
+                    rotatedStream.CopyTo(stream);
                     UploadedImage = stream.ToArray();
                 }
+
+                AgentImage.Source = ImageSource.FromStream(() => new MemoryStream(UploadedImage));
 
                 isNewImage = true;
             }
@@ -229,7 +231,7 @@ namespace QUAVILIO.Products.Mobile.Views
 
             try
             {
-                var myImageQueue = await myWebService.PostAgentImage(UploadedImage, "image/png");
+                var myImageQueue = await myWebService.PostAgentImage(UploadedImage, "image/jpeg");
 
                 if (myImageQueue.Success)
                 {

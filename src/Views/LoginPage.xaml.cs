@@ -31,7 +31,7 @@ namespace QUAVILIO.Products.Mobile.Views
                 // non-zero. A missing port reads as "0".
                 if (Preferences.Get("ServiceAddress", string.Empty) != string.Empty && Preferences.Get("Site", string.Empty) != string.Empty &&
                     int.Parse(Preferences.Get("Port", "0")) != 0 && Preferences.Get("UserName", string.Empty) != string.Empty &&
-                    Preferences.Get("Password", string.Empty) != string.Empty)
+                    (await SecureStorage.GetAsync("Password") ?? string.Empty) != string.Empty)
                 {
                     if (await Login.DoLogin() == false)
                     {

@@ -85,17 +85,16 @@ namespace QUAVILIO.Products.Mobile.Views
                 exception.Save();
             }
 
-            // Runs after both success and a caught exception, so the indicator is never left
-            // spinning.
+            // Runs after both success and a caught exception, so neither the indicator nor the
+            // pull-to-refresh spinner is left spinning.
             ActivityIndicators.StopActivityIndicator(ActivityIndicator, ContentStack, ActivityStack);
+            MemoList.EndRefresh();
         }
 
         private void MemoList_Refreshing(object sender, EventArgs e)
         {
+            // GetMemos ends the pull-to-refresh spinner once the fetch finishes.
             GetMemos();
-            // GetMemos is async void and is not awaited, so the pull-to-refresh spinner ends as
-            // soon as the fetch starts, not when it finishes.
-            MemoList.EndRefresh();
         }
     }
 }

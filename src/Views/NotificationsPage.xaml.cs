@@ -97,12 +97,12 @@ namespace QUAVILIO.Products.Mobile.Views
             }
 
             ActivityIndicators.StopActivityIndicator(ActivityIndicator, ContentStack, ActivityStack);
+            NotificationList.EndRefresh();
         }
 
         private void NotificationList_Refreshing(object sender, EventArgs e)
         {
             GetNotifications();
-            NotificationList.EndRefresh();
         }
     }
 }

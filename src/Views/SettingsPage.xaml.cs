@@ -70,7 +70,7 @@ namespace QUAVILIO.Products.Mobile.Views
             SettingsServiceAddress.Text = SettingsServiceAddress.Text.AddColonSpace();
         }
 
-        protected override void OnAppearing()
+        protected override async void OnAppearing()
         {
             base.OnAppearing();
             TitleView titleView = new TitleView();
@@ -110,8 +110,9 @@ namespace QUAVILIO.Products.Mobile.Views
                     UserName.Text = Preferences.Get("UserName", AppResources.ResourceManager.GetString("SettingsUserNameDefault"));
                 else
                     UserName.Text = AppResources.ResourceManager.GetString("SettingsUserNameDefault");
-                if (Preferences.Get("Password", string.Empty) != string.Empty)
-                    Password.Text = Preferences.Get("Password", "123456");
+                string savedPassword = await SecureStorage.GetAsync("Password") ?? string.Empty;
+                if (savedPassword != string.Empty)
+                    Password.Text = savedPassword;
                 else
                     Password.Text = "123456";
 
@@ -154,7 +155,7 @@ namespace QUAVILIO.Products.Mobile.Views
                     InfoPopup infoPopup = new InfoPopup
                     {
                         TitleText = AppResources.ResourceManager.GetString("AlertTitlePleaseCorrect"),
-                        MessageText = AppResources.ResourceManager.GetString("LoginErrorMessage"),
+                        MessageText = Preferences.Get("LoginErrorMessage", string.Empty),
                         ButtonText = AppResources.ResourceManager.GetString("AlertButtonOk")
                     };
                     await PopupNavigation.Instance.PushAsync(infoPopup, true);
@@ -183,7 +184,8 @@ namespace QUAVILIO.Products.Mobile.Views
                     Preferences.Set("Site", Site.Text);
                     Preferences.Set("Port", Port.Text);
                     Preferences.Set("UserName", UserName.Text);
-                    Preferences.Set("Password", Password.Text);
+                    await SecureStorage.SetAsync("Password", Password.Text);
+                    Preferences.Remove("Password");
                     if ((string)IntervalPicker.SelectedItem == AppResources.ResourceManager.GetString("SettingsIntervalDisabled"))
                         Preferences.Set("NoficationFetchTime", 0);
                     else if ((string)IntervalPicker.SelectedItem == AppResources.ResourceManager.GetString("SettingsInterval5Minutes"))
@@ -288,7 +290,7 @@ namespace QUAVILIO.Products.Mobile.Views
                                 if (result != null)
                                 {
                                     string qrCodeResult = result.Text.Trim();
-                                    if (qrCodeResult.StartsWith("QUAVILIOCommunityMobileAppConfig") && qrCodeResult.EndsWith("QUAVILIOCommunityMobileAppConfig"))
+                                    if (qrCodeResult.StartsWith("QUAVILIOCommunityMobileAppConfig") && qrCodeResult.EndsWith("QUAVILIOCommunityMobileAppConfig") && qrCodeResult.Split('|').Length > 4)
                                     {
                                         var splitResult = qrCodeResult.Split('|');
                                         ServiceAddress.Text = splitResult[1];

@@ -158,7 +158,7 @@ namespace QUAVILIO.Products.Mobile.Views
                     HorizontalOptions = LayoutOptions.EndAndExpand,
                     Children =
                     {
-                        new ImageButton
+                        new Image
                         {
                             Source = "buttoncancel.png",
                             WidthRequest = 25,

@@ -40,11 +40,8 @@ namespace QUAVILIO.Products.Mobile.Views
 
         protected void ListItems_Refreshing(object sender, EventArgs e)
         {
-            // GetTimeOff returns at its first await, so EndRefresh stops the pull-to-refresh
-            // spinner before the data arrives; the overlay indicator started in GetTimeOff covers
-            // the rest of the wait.
+            // GetTimeOff ends the pull-to-refresh spinner once the data has arrived.
             GetTimeOff();
-            TimeOffRequestList.EndRefresh();
         }
 
         private async void GetTimeOff()
@@ -78,8 +75,10 @@ namespace QUAVILIO.Products.Mobile.Views
 
             #region
 
-            // This runs after both success and a caught exception, so the overlay always clears.
+            // This runs after both success and a caught exception, so the overlay and the
+            // pull-to-refresh spinner always clear.
             ActivityIndicators.StopActivityIndicator(ActivityIndicator, ContentStack, ActivityStack);
+            TimeOffRequestList.EndRefresh();
             
             #endregion
         }

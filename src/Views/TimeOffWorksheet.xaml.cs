@@ -112,11 +112,10 @@ namespace QUAVILIO.Products.Mobile.Views
 
 
                                         // WORKSHEET TOTALS
-                                        if (calendarPeriod.Success)
+                                        if (calendarPeriod.Success && calendarPeriod.Data.AccrualSummary.Count > 0)
                                         {
                                             // Only the first summary entry is read; an empty
-                                            // summary list throws here and ends the whole load
-                                            // through the catch, leaving later sections unfilled.
+                                            // summary list leaves the totals blank.
                                             TotalAccruedHoursFullYear.Text = calendarPeriod.Data.AccrualSummary[0].TotalAccruedHours.ToString();
                                             ScheduledHoursYearToDate.Text = calendarPeriod.Data.AccrualSummary[0].TotalYTDScheduledHours.ToString();
                                             AccrualBalanceFullYear.Text = calendarPeriod.Data.AccrualSummary[0].TotalAccrualBalance.ToString();
@@ -268,7 +267,7 @@ namespace QUAVILIO.Products.Mobile.Views
                                 HoursBid = ref_availablePTO.CommittedHours,
                                 BidHoursAlreadyCommitted = ref_availablePTO.BidHoursByHighRankedParticipants,
                                 LikelyRemainingHours = ref_availablePTO.LikelyAvailableBalance,
-                                CalculatedLikelihood = (ref_availablePTO.LikelihoodFactor * 100).ToString("#.000"),
+                                CalculatedLikelihood = (ref_availablePTO.LikelihoodFactor * 100).ToString("0.000"),
                                 LikelihoodPartition = ref_availablePTO.LikelihoodPartition,
                                 LikelihoodPartitionVerbiage = ref_availablePTO.LikelihoodPartitionVerbiage,
                                 LikelihoodPartitionColor = ref_availablePTO.LikelihoodPartitionColor

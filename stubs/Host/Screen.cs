@@ -104,9 +104,20 @@ public sealed partial class Phone
     static string Source(ImageSource source) => source switch
     {
         FileImageSource file => file.File,
-        StreamImageSource => "(picture)",
+        StreamImageSource stream => Picture(stream),
         _ => source?.ToString() ?? ""
     };
+
+    /// <summary>Loads a picture as an image view does each time it is drawn.</summary>
+    static string Picture(StreamImageSource source)
+    {
+        try
+        {
+            using var stream = source.Stream(CancellationToken.None).GetAwaiter().GetResult();
+            return "(picture)";
+        }
+        catch (Exception e) { return $"(no picture: {e.GetType().Name})"; }
+    }
 
     /// <summary>The names the page gives its views: its fields (x:Name, or the fields of a page built in code).</summary>
     static Dictionary<Element, string> FieldNames(Page page)

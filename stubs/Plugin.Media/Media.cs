@@ -30,9 +30,11 @@ namespace Plugin.Media.Abstractions
     {
         public MediaFile(string path) => Path = path;
         public string Path { get; }
-        public Stream GetStream() => File.OpenRead(Path);
+        bool _released;
+        public Stream GetStream() => _released ? throw new ObjectDisposedException(nameof(MediaFile)) : File.OpenRead(Path);
         public Stream GetStreamWithImageRotatedForExternalStorage() => GetStream();
-        public void Dispose() { }
+        /// <summary>Releases the file, as the plugin does: a later GetStream throws.</summary>
+        public void Dispose() => _released = true;
     }
 
     public interface IMedia

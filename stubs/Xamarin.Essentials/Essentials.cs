@@ -1,5 +1,5 @@
 // Stand-in for the device APIs of the Xamarin.Essentials package: the served package only throws
-// off a phone. Preferences keep typed values in memory; the device is the stand-in phone
+// off a phone. Preferences and secure storage keep values in memory; the device is the stand-in phone
 // (stubs/Host); permissions are granted; the browser records and prints the address it is sent to.
 using System;
 using System.Collections.Generic;
@@ -23,7 +23,25 @@ namespace Xamarin.Essentials
         public static void Set(string key, int value) => Values[key] = value;
         public static void Set(string key, bool value) => Values[key] = value;
 
+        public static void Remove(string key) => Values.Remove(key);
+
         public static void Clear() => Values.Clear();
+    }
+
+    /// <summary>The phone's keystore-backed storage, apart from the preferences; null for a missing key.</summary>
+    public static class SecureStorage
+    {
+        static readonly Dictionary<string, string> Values = new Dictionary<string, string>();
+
+        public static Task<string> GetAsync(string key) => Task.FromResult(Values.TryGetValue(key, out var value) ? value : null);
+
+        public static Task SetAsync(string key, string value)
+        {
+            Values[key] = value ?? throw new ArgumentNullException(nameof(value));
+            return Task.CompletedTask;
+        }
+
+        public static void RemoveAll() => Values.Clear();
     }
 
     public readonly struct DevicePlatform

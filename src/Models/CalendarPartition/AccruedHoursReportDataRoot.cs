@@ -178,11 +178,7 @@ namespace QUAVILIO.Products.Mobile.Models.CalendarPartition
             [Newtonsoft.Json.JsonProperty("TotalActualBalanceHours", NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
             public double TotalActualBalanceHours { get; set; } = default;
 
-            /// <summary>
-            /// This property is filled from the key named in the attribute, not from a key matching
-            /// the property name.
-            /// </summary>
-            [Newtonsoft.Json.JsonProperty("PeoplePercent", NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
+            [Newtonsoft.Json.JsonProperty("TotalPendingBalanceHours", NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
             public double TotalPendingBalanceHours { get; set; } = default;
 
             [Newtonsoft.Json.JsonProperty("TotalBidHours", NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
@@ -306,11 +302,7 @@ namespace QUAVILIO.Products.Mobile.Models.CalendarPartition
             [Newtonsoft.Json.JsonProperty("periodTotalActualBalance", NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
             public double PeriodTotalActualBalance { get; set; } = default;
 
-            /// <summary>
-            /// This property is filled from the key named in the attribute, not from a key matching
-            /// the property name.
-            /// </summary>
-            [Newtonsoft.Json.JsonProperty("PeoplePercent", NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
+            [Newtonsoft.Json.JsonProperty("periodTotalPendingBalance", NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
             public double PeriodTotalPendingBalance { get; set; } = default;
 
             [Newtonsoft.Json.JsonProperty("periodTotalBidHours", NullValueHandling = Newtonsoft.Json.NullValueHandling.Ignore)]
