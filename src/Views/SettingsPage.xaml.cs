@@ -290,9 +290,9 @@ namespace QUAVILIO.Products.Mobile.Views
                                 if (result != null)
                                 {
                                     string qrCodeResult = result.Text.Trim();
-                                    if (qrCodeResult.StartsWith("QUAVILIOCommunityMobileAppConfig") && qrCodeResult.EndsWith("QUAVILIOCommunityMobileAppConfig") && qrCodeResult.Split('|').Length > 4)
+                                    var splitResult = qrCodeResult.Split('|');
+                                    if (qrCodeResult.StartsWith("QUAVILIOCommunityMobileAppConfig") && qrCodeResult.EndsWith("QUAVILIOCommunityMobileAppConfig") && splitResult.Length > 4)
                                     {
-                                        var splitResult = qrCodeResult.Split('|');
                                         ServiceAddress.Text = splitResult[1];
                                         Site.Text = splitResult[2];
                                         Port.Text = splitResult[3];
