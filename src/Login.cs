@@ -163,8 +163,7 @@ namespace QUAVILIO.Products.Mobile
 										//Because the new RAP call demands it, get CurrentRAPId because we were successful
 										if (myAuthenticateRoot.Data.CurrentRAPId > 0)
 										{
-											Models.Agent.RAP myAgentRAPRoot = null;
-											myAgentRAPRoot = await myWebService.GetAgentRAP(myAuthenticateRoot.Data.CurrentRAPId, Constants.AgentRAP.AlmanacRAPEligibilityTypes.GeneralEligibilityItems, Constants.AgentRAP.AlmanacRAPEligibilityItems.RestrictedMobileLogin, myAuthenticateRoot.Data.AgentId);
+											Models.Agent.RAP myAgentRAPRoot = await myWebService.GetAgentRAP(myAuthenticateRoot.Data.CurrentRAPId, Constants.AgentRAP.AlmanacRAPEligibilityTypes.GeneralEligibilityItems, Constants.AgentRAP.AlmanacRAPEligibilityItems.RestrictedMobileLogin, myAuthenticateRoot.Data.AgentId);
 
 											if (myAgentRAPRoot != null)
 											{
@@ -336,14 +335,14 @@ namespace QUAVILIO.Products.Mobile
 				Device.BeginInvokeOnMainThread(async () =>
 				 {
                      // Easy Popup version
-                     InfoPopup exampleInfoPopup = new InfoPopup
+                     InfoPopup infoPopup = new InfoPopup
                      {
                          TitleText = parsedTitle,
                          MessageText = parsedBody,
                          ButtonText = Resources.AppResources.AlertButtonOk
                      };
 
-                     await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(exampleInfoPopup);
+                     await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(infoPopup);
 
 
 				 });

@@ -13,13 +13,13 @@ namespace QUAVILIO.Products.Mobile.Utilities
         private Dictionary<string, string> KeyValuePairs = new Dictionary<string, string>();
         public AppCenterExceptionHandler(Exception exception)
         {
-            AddKeyValuePair("Site", Xamarin.Essentials.Preferences.Get("Site", string.Empty).ToString());
-            AddKeyValuePair("Port", Xamarin.Essentials.Preferences.Get("Port", string.Empty).ToString());
-            AddKeyValuePair("ServiceAddress", Xamarin.Essentials.Preferences.Get("ServiceAddress", string.Empty).ToString());
-            AddKeyValuePair("AssemblyVersion", Xamarin.Essentials.Preferences.Get("AssemblyVersion", string.Empty).ToString());
-            AddKeyValuePair("DatabaseVersion", Xamarin.Essentials.Preferences.Get("DatabaseVersion", string.Empty).ToString());
+            AddKeyValuePair("Site", Xamarin.Essentials.Preferences.Get("Site", string.Empty));
+            AddKeyValuePair("Port", Xamarin.Essentials.Preferences.Get("Port", string.Empty));
+            AddKeyValuePair("ServiceAddress", Xamarin.Essentials.Preferences.Get("ServiceAddress", string.Empty));
+            AddKeyValuePair("AssemblyVersion", Xamarin.Essentials.Preferences.Get("AssemblyVersion", string.Empty));
+            AddKeyValuePair("DatabaseVersion", Xamarin.Essentials.Preferences.Get("DatabaseVersion", string.Empty));
             AddKeyValuePair("AgentId", Xamarin.Essentials.Preferences.Get("AgentId", 0).ToString());
-            AddKeyValuePair("UserName", Xamarin.Essentials.Preferences.Get("UserName", string.Empty).ToString());
+            AddKeyValuePair("UserName", Xamarin.Essentials.Preferences.Get("UserName", string.Empty));
 
             QuavilioException = exception;
         }

@@ -164,13 +164,9 @@ namespace QUAVILIO.Products.Mobile.Views
         {
             var webService = new WebService();
 
-            AgentImage myAgentImage;
-
             try
             {
-                myAgentImage = await webService.GetAgentImage();
-
-                var myAgentImageRoot = myAgentImage;
+                AgentImage myAgentImageRoot = await webService.GetAgentImage();
 
                 if (myAgentImageRoot.Success)
                 {

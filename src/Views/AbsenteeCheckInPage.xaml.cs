@@ -63,25 +63,25 @@ namespace QUAVILIO.Products.Mobile.Views
             WebService webService = new WebService();
             try
             {
-                var EventTypeR = await webService.GetEventTypes();
+                var eventTypeResults = await webService.GetEventTypes();
 
-                if (EventTypeR.Success)
+                if (eventTypeResults.Success)
                 {
-                    for (int i = 0; i < EventTypeR.Data.Count; i++)
+                    for (int i = 0; i < eventTypeResults.Data.Count; i++)
                     {
                         // Only non-work, non-queue types with a non-empty name are offered. Name
                         // is compared to an empty string only, so a null name would pass this
                         // check.
-                        if (EventTypeR.Data[i].IsWork == false && EventTypeR.Data[i].IsQueue == false && EventTypeR.Data[i].Name != string.Empty)
+                        if (eventTypeResults.Data[i].IsWork == false && eventTypeResults.Data[i].IsQueue == false && eventTypeResults.Data[i].Name != string.Empty)
                         {
-                            if (!EventTypePicker.Items.Contains(EventTypeR.Data[i].Name))
+                            if (!EventTypePicker.Items.Contains(eventTypeResults.Data[i].Name))
                             {
-                                EventTypePicker.Items.Add(EventTypeR.Data[i].Name);
+                                EventTypePicker.Items.Add(eventTypeResults.Data[i].Name);
                             }
 
-                            if (!EventTypes.ContainsKey(EventTypeR.Data[i].Name))
+                            if (!EventTypes.ContainsKey(eventTypeResults.Data[i].Name))
                             {
-                                EventTypes.Add(EventTypeR.Data[i].Name, EventTypeR.Data[i].ExceptionTypeId);
+                                EventTypes.Add(eventTypeResults.Data[i].Name, eventTypeResults.Data[i].ExceptionTypeId);
                             }
                         }
                     }

@@ -43,9 +43,8 @@ namespace QUAVILIO.Products.Mobile.Views
             WebService client = new WebService();
             try
             {
-                MemoDataRoot mdr = new MemoDataRoot();
-                mdr = (MemoDataRoot)((TappedEventArgs)e).Parameter;
-                await client.PostMemoDismiss(mdr.MemoId);
+                MemoDataRoot memo = (MemoDataRoot)((TappedEventArgs)e).Parameter;
+                await client.PostMemoDismiss(memo.MemoId);
 
                 Microsoft.AppCenter.Analytics.Analytics.TrackEvent("Memo Dismissed");
             }

@@ -18,8 +18,8 @@ namespace QUAVILIO.Products.Mobile.Views
         private ImageButton RightButton;
         private Label ScheduleAdherence;
         private Switch AdherenceSwitch;
-        private ScrollView test123;
-        private StackLayout test321;
+        private ScrollView DaysScrollView;
+        private StackLayout DaysStack;
         private Label DayOneLabel;
         private Label DayOneDate;
         private Frame DayOneShiftFrame;
@@ -196,11 +196,11 @@ namespace QUAVILIO.Products.Mobile.Views
             Grid.SetColumnSpan(LegendStack, 2);
             daysGrid.Children.Add(LegendStack);
 
-            test321 = new StackLayout { Children = { daysGrid } };
-            test123 = new ScrollView
+            DaysStack = new StackLayout { Children = { daysGrid } };
+            DaysScrollView = new ScrollView
             {
                 VerticalOptions = LayoutOptions.StartAndExpand,
-                Content = test321
+                Content = DaysStack
             };
 
             MyDatePicker = new DatePicker { IsVisible = false };
@@ -209,7 +209,7 @@ namespace QUAVILIO.Products.Mobile.Views
             ContentStack = new StackLayout
             {
                 Margin = new Thickness(5),
-                Children = { headerGrid, test123, MyDatePicker }
+                Children = { headerGrid, DaysScrollView, MyDatePicker }
             };
             AbsoluteLayout.SetLayoutFlags(ContentStack, AbsoluteLayoutFlags.All);
             AbsoluteLayout.SetLayoutBounds(ContentStack, new Rectangle(0, 0, 1, 1));

@@ -43,7 +43,7 @@ namespace QUAVILIO.Products.Mobile.Views
                         var lblLabel = new Label()
                         {
                             Text = eventTypeResults.Data[i].Name,
-                            FontSize = Device.GetNamedSize(NamedSize.Small, (typeof(Label))),
+                            FontSize = Device.GetNamedSize(NamedSize.Small, typeof(Label)),
                             TextColor = (Color)ThemeManager.GetResourceValue("PrimaryTextColor")
                         };
 
@@ -348,14 +348,13 @@ namespace QUAVILIO.Products.Mobile.Views
             // of the day get a line. The last one sits at x = 24 * adherenceHourWidth.
             for (int i = 1; i <= 25; i++)
             {
-                var hourBackground = new BoxView();
+                var hourDivider = new BoxView();
 
                 {
-                    hourBackground.BackgroundColor = (Color)QUAVILIO.Products.Mobile.Utilities.ThemeManager.GetResourceValue("ScheduleDividerColor");
-                    hourBackground.WidthRequest = adherenceDividerWidth;
+                    hourDivider.BackgroundColor = (Color)ThemeManager.GetResourceValue("ScheduleDividerColor");
+                    hourDivider.WidthRequest = adherenceDividerWidth;
                 }
 
-                var hourDivider = hourBackground;
                 // Each divider spans adherenceTotalHeight, covering both the label row and the
                 // boxes beneath it.
                 AbsoluteLayout.SetLayoutBounds(hourDivider, new Rectangle(xCoordinate, 0, adherenceDividerWidth, adherenceTotalHeight));
@@ -375,15 +374,14 @@ namespace QUAVILIO.Products.Mobile.Views
             // The index runs 0 to 23, so the case for 24 and the default branch are never reached.
             for (int i = 0; i < 24; i++)
             {
-                var hourLabels = new Label();
+                var lblHour = new Label();
 
                 {
-                    hourLabels.WidthRequest = adherenceHourWidth;
-                    hourLabels.FontSize = adherenceLabelFontSize;
-                    hourLabels.HorizontalOptions = LayoutOptions.CenterAndExpand;
-                    hourLabels.HorizontalTextAlignment = Xamarin.Forms.TextAlignment.Center;
+                    lblHour.WidthRequest = adherenceHourWidth;
+                    lblHour.FontSize = adherenceLabelFontSize;
+                    lblHour.HorizontalOptions = LayoutOptions.CenterAndExpand;
+                    lblHour.HorizontalTextAlignment = Xamarin.Forms.TextAlignment.Center;
                 }
-                var lblHour = hourLabels;
 
                 switch (i)
                 {

@@ -163,16 +163,16 @@ namespace QUAVILIO.Products.Mobile.Views
 
         async void GetScheduleAdherence(DateTime startDate, int daysToAdd)
         {
-            var myScheduleUnitWidth = 0.0;
-            var localLength = 0.0;
+            var barX = 0.0;
+            var barWidth = 0.0;
 
-            var isDayOneFirstFirstShift = true;
-            var isDayTwoFirstFirstShift = true;
-            var isDayThreeFirstFirstShift = true;
-            var isDayFourFirstFirstShift = true;
-            var isDayFiveFirstFirstShift = true;
-            var isDaySixFirstFirstShift = true;
-            var isDaySevenFirstFirstShift = true;
+            var isDayOneFirstShift = true;
+            var isDayTwoFirstShift = true;
+            var isDayThreeFirstShift = true;
+            var isDayFourFirstShift = true;
+            var isDayFiveFirstShift = true;
+            var isDaySixFirstShift = true;
+            var isDaySevenFirstShift = true;
 
             SetDefaultDates();
             HighlightToday();
@@ -229,19 +229,19 @@ namespace QUAVILIO.Products.Mobile.Views
                         // The horizontal offset is minutes since midnight scaled by
                         // adherenceBarLengthRatio. For example, 08:30 is 510 minutes, and with a
                         // ratio of 2 the bar starts at x = 1020.
-                        myScheduleUnitWidth = sa.StartTimeDateTime.TimeOfDay.TotalMinutes * adherenceBarLengthRatio;
+                        barX = sa.StartTimeDateTime.TimeOfDay.TotalMinutes * adherenceBarLengthRatio;
                         // This gives the same number as the offset above (hours × 60 = minutes).
                         // It is kept separately as the scroll target for the day's first Work
                         // interval.
-                        var myScheduleTop = sa.StartTimeDateTime.TimeOfDay.TotalHours * 60 * adherenceBarLengthRatio;
+                        var scrollX = sa.StartTimeDateTime.TimeOfDay.TotalHours * 60 * adherenceBarLengthRatio;
                         // Duration is in hours, so it is turned into minutes before scaling. For
                         // example, 1.5 h becomes 90 minutes, which is 180 units at a ratio of 2.
-                        localLength = sa.Duration * 60 * adherenceBarLengthRatio;
+                        barWidth = sa.Duration * 60 * adherenceBarLengthRatio;
 
                         var boxView = new BoxView
                         {
                             BackgroundColor = Color.FromHex(sa.Color),
-                            WidthRequest = localLength,
+                            WidthRequest = barWidth,
                         };
 
                         // The text is built once per interval and captured by the tap handler
@@ -249,22 +249,22 @@ namespace QUAVILIO.Products.Mobile.Views
                         string popUpInfo = sa.ExceptionTypeName + Environment.NewLine + DateTime.Parse(sa.StartTime).ToString("t") + " to " + DateTime.Parse(sa.IntervalEnd).ToString("t");
 
                         // Two taps are required to open the details popup.
-                        var singleTap = new TapGestureRecognizer { NumberOfTapsRequired = 2 };
-                        singleTap.Tapped += async (s, e) =>
+                        var doubleTap = new TapGestureRecognizer { NumberOfTapsRequired = 2 };
+                        doubleTap.Tapped += async (s, e) =>
                         {
-                            var sr = new InfoPopup { TitleText = AppResources.AlertTitleInformation,
+                            var infoPopup = new InfoPopup { TitleText = AppResources.AlertTitleInformation,
                                                      MessageText = popUpInfo,
                                                      ButtonText = AppResources.AlertButtonOk
                             };
 
-                            await PopupNavigation.Instance.PushAsync(sr);
+                            await PopupNavigation.Instance.PushAsync(infoPopup);
                         };
 
-                        boxView.GestureRecognizers.Add(singleTap);
+                        boxView.GestureRecognizers.Add(doubleTap);
 
                         // Bounds are absolute units inside the day's AbsoluteLayout. X comes from
                         // time of day, and Y and height are shared by all schedule bars.
-                        AbsoluteLayout.SetLayoutBounds(boxView, new Rectangle(myScheduleUnitWidth, adherenceScheduleY, localLength, adherenceScheduleHeight));
+                        AbsoluteLayout.SetLayoutBounds(boxView, new Rectangle(barX, adherenceScheduleY, barWidth, adherenceScheduleHeight));
 
                         // An interval is placed in the day column matching its start day. A name
                         // outside the seven cases is not drawn.
@@ -277,70 +277,70 @@ namespace QUAVILIO.Products.Mobile.Views
                                 // view. The flag stops later Work intervals from moving the scroll
                                 // again. Because of the Priority ordering, "first" means lowest
                                 // priority value, not earliest time.
-                                if (sa.ExceptionTypeName == "Work" && isDayOneFirstFirstShift)
+                                if (sa.ExceptionTypeName == "Work" && isDayOneFirstShift)
                                 {
                                     // Scrolling is awaited without animation. This finishes the
                                     // positioning before the next interval is processed.
-                                    await DayOneAdherenceScollView.ScrollToAsync(myScheduleTop, 0, false);
-                                    isDayOneFirstFirstShift = false;
+                                    await DayOneAdherenceScollView.ScrollToAsync(scrollX, 0, false);
+                                    isDayOneFirstShift = false;
                                 }
                                 break;
                             case "Tuesday":
                                 DayTwoAdherence.Children.Add(boxView);
 
-                                if (sa.ExceptionTypeName == "Work" && isDayTwoFirstFirstShift)
+                                if (sa.ExceptionTypeName == "Work" && isDayTwoFirstShift)
                                 {
-                                    await DayTwoAdherenceScollView.ScrollToAsync(myScheduleTop, 0, false);
-                                    isDayTwoFirstFirstShift = false;
+                                    await DayTwoAdherenceScollView.ScrollToAsync(scrollX, 0, false);
+                                    isDayTwoFirstShift = false;
                                 }
                                 break;
                             case "Wednesday":
                                 DayThreeAdherence.Children.Add(boxView);
 
-                                if(sa.ExceptionTypeName == "Work" && isDayThreeFirstFirstShift)
+                                if(sa.ExceptionTypeName == "Work" && isDayThreeFirstShift)
                                 { 
 
-                                    await DayThreeAdherenceScollView.ScrollToAsync(myScheduleTop, 0, false);
-                                    isDayThreeFirstFirstShift = false;
+                                    await DayThreeAdherenceScollView.ScrollToAsync(scrollX, 0, false);
+                                    isDayThreeFirstShift = false;
                                 }
                                 break;
                             case "Thursday":
                                 DayFourAdherence.Children.Add(boxView);
 
-                                if (sa.ExceptionTypeName == "Work" && isDayFourFirstFirstShift)
+                                if (sa.ExceptionTypeName == "Work" && isDayFourFirstShift)
                                 { 
 
-                            await DayFourAdherenceScollView.ScrollToAsync(myScheduleTop, 0, false);
-                                    isDayFourFirstFirstShift = false;
+                            await DayFourAdherenceScollView.ScrollToAsync(scrollX, 0, false);
+                                    isDayFourFirstShift = false;
                                 }
                                 break;
                             case "Friday":
                                 DayFiveAdherence.Children.Add(boxView);
 
-                                if(sa.ExceptionTypeName == "Work" && isDayFiveFirstFirstShift)
+                                if(sa.ExceptionTypeName == "Work" && isDayFiveFirstShift)
                                 { 
 
                             
-                            await DayFiveAdherenceScollView.ScrollToAsync(myScheduleTop, 0, false);
-                                    isDayFiveFirstFirstShift = false;
+                            await DayFiveAdherenceScollView.ScrollToAsync(scrollX, 0, false);
+                                    isDayFiveFirstShift = false;
                                 }
                                 break;
                             case "Saturday":
                                 DaySixAdherence.Children.Add(boxView);
 
-                                if(sa.ExceptionTypeName == "Work" && isDaySixFirstFirstShift)
+                                if(sa.ExceptionTypeName == "Work" && isDaySixFirstShift)
                                 {
-                                    await DaySixAdherenceScollView.ScrollToAsync(myScheduleTop, 0, false);
-                                    isDaySixFirstFirstShift = false;
+                                    await DaySixAdherenceScollView.ScrollToAsync(scrollX, 0, false);
+                                    isDaySixFirstShift = false;
                                 }
                                 break;
                             case "Sunday":
                                 DaySevenAdherence.Children.Add(boxView);
 
-                                if(sa.ExceptionTypeName == "Work" && isDaySevenFirstFirstShift)
+                                if(sa.ExceptionTypeName == "Work" && isDaySevenFirstShift)
                                 {
-                                    await DaySevenAdherenceScollView.ScrollToAsync(myScheduleTop, 0, false);
-                                    isDaySevenFirstFirstShift = false;
+                                    await DaySevenAdherenceScollView.ScrollToAsync(scrollX, 0, false);
+                                    isDaySevenFirstShift = false;
                                 }
                                 break;
                         }
@@ -351,18 +351,18 @@ namespace QUAVILIO.Products.Mobile.Views
                     // form a separate row under the same hour grid.
                     foreach (var aa in myScheduleAdherenceRoot.Data.AdherenceIntervals)
                     {
-                        myScheduleUnitWidth = aa.StartTimeDateTime.TimeOfDay.TotalMinutes * adherenceBarLengthRatio;
+                        barX = aa.StartTimeDateTime.TimeOfDay.TotalMinutes * adherenceBarLengthRatio;
                         // Width is the end offset minus the start offset, both taken from time of
                         // day. For example, 09:00–10:15 gives (615 − 540) × ratio = 75 × ratio.
-                        localLength = aa.EndTimeDateTime.TimeOfDay.TotalMinutes * adherenceBarLengthRatio - myScheduleUnitWidth;
+                        barWidth = aa.EndTimeDateTime.TimeOfDay.TotalMinutes * adherenceBarLengthRatio - barX;
 
                         var boxView = new BoxView
                         {
                             BackgroundColor = Color.FromHex(aa.Color),
-                            WidthRequest = localLength,
+                            WidthRequest = barWidth,
                         };
 
-                        AbsoluteLayout.SetLayoutBounds(boxView, new Rectangle(myScheduleUnitWidth, adherenceBarY, localLength, adherenceBarHeight));
+                        AbsoluteLayout.SetLayoutBounds(boxView, new Rectangle(barX, adherenceBarY, barWidth, adherenceBarHeight));
 
                         // As with schedule intervals, the column is chosen by start day only.
                         switch (aa.StartTimeDayOfWeek)

@@ -169,7 +169,7 @@ namespace QUAVILIO.Products.Mobile.Views
                     ErrorMessage = BuildError(AppResources.ResourceManager.GetString("AlertMessageServiceAddressHttp"));
                 if (Site.Text == string.Empty)
                     ErrorMessage = BuildError(AppResources.ResourceManager.GetString("AlertMessageSiteInValid"));
-                bool Valid = int.TryParse(Port.Text, out int Number);
+                bool Valid = int.TryParse(Port.Text, out _);
                 if (Port.Text == string.Empty || Valid == false)
                     ErrorMessage = BuildError(AppResources.ResourceManager.GetString("AlertMessagePortInValid"));
                 if (UserName.Text == string.Empty)

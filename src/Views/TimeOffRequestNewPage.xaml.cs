@@ -65,8 +65,8 @@ namespace QUAVILIO.Products.Mobile.Views
         protected override void OnAppearing()
         {
             base.OnAppearing();
-            TitleView TitleView = new TitleView();
-            TitleView.SetTitle(AppResources.NavigationNewTimeOffRequests, this);
+            TitleView titleView = new TitleView();
+            titleView.SetTitle(AppResources.NavigationNewTimeOffRequests, this);
 
             // Runs on every appearance, so the duplicate-name checks keep the picker from growing
             // when the page is shown again.
@@ -141,10 +141,10 @@ namespace QUAVILIO.Products.Mobile.Views
         /// </summary>
         async void GetEventTypes()
         {
-            WebService WebService = new WebService();
+            WebService webService = new WebService();
             try
             {
-                EventTypeRootResult = await WebService.GetEventTypes();
+                EventTypeRootResult = await webService.GetEventTypes();
 
                 if (EventTypeRootResult.Success == true)
                 {
@@ -168,10 +168,10 @@ namespace QUAVILIO.Products.Mobile.Views
                     }
                 }
             }
-            catch (Exception Exception)
+            catch (Exception ex)
             {
-                AppCenterExceptionHandler AppCenterExceptionHandler = new AppCenterExceptionHandler(Exception);
-                AppCenterExceptionHandler.Save();
+                AppCenterExceptionHandler appCenterExceptionHandler = new AppCenterExceptionHandler(ex);
+                appCenterExceptionHandler.Save();
             }
         }
 
@@ -244,13 +244,13 @@ namespace QUAVILIO.Products.Mobile.Views
 
             if (ValidateForm() == true)
             {
-                WebService WebService = new WebService();
+                WebService webService = new WebService();
                 try
                 {
                     // The picker holds only names that were also added to EventTypes in
                     // GetEventTypes, so the lookup by selected name finds the matching
                     // ExceptionTypeId.
-                    SingleRecurringEventRoot TimeOffRequestResult = await WebService.PostTimeOffRequest(EventTypes[EventTypePicker.SelectedItem.ToString()], StartDateTime, EndDateTime, Explanation.Text, IsSundaySelected, IsMondaySelected, IsTuesdaySelected, IsWednesdaySelected, IsThursdaySelected, IsFridaySelected, IsSaturdaySelected);
+                    SingleRecurringEventRoot TimeOffRequestResult = await webService.PostTimeOffRequest(EventTypes[EventTypePicker.SelectedItem.ToString()], StartDateTime, EndDateTime, Explanation.Text, IsSundaySelected, IsMondaySelected, IsTuesdaySelected, IsWednesdaySelected, IsThursdaySelected, IsFridaySelected, IsSaturdaySelected);
                     if (TimeOffRequestResult.Success == true)
                     {
                         InfoPopup ApprovalResult = new InfoPopup
@@ -275,10 +275,10 @@ namespace QUAVILIO.Products.Mobile.Views
                         await PopupNavigation.Instance.PushAsync(ErrorResult);
                     }
                 }
-                catch (Exception Exception)
+                catch (Exception ex)
                 {
-                    AppCenterExceptionHandler AppCenterExceptionHandler = new AppCenterExceptionHandler(Exception);
-                    AppCenterExceptionHandler.Save();
+                    AppCenterExceptionHandler appCenterExceptionHandler = new AppCenterExceptionHandler(ex);
+                    appCenterExceptionHandler.Save();
                 }
                 // This event is tracked after any save attempt that passed validation, whether the
                 // server accepted it, refused it or threw.
@@ -366,10 +366,10 @@ namespace QUAVILIO.Products.Mobile.Views
                     }
                 }
             }
-            catch (Exception Exception)
+            catch (Exception ex)
             {
-                AppCenterExceptionHandler AppCenterExceptionHandler = new AppCenterExceptionHandler(Exception);
-                AppCenterExceptionHandler.Save();
+                AppCenterExceptionHandler appCenterExceptionHandler = new AppCenterExceptionHandler(ex);
+                appCenterExceptionHandler.Save();
             }
         }
     }

@@ -46,41 +46,29 @@ namespace QUAVILIO.Products.Mobile.Views
 
         private async void GetTimeOff()
         {
-            #region
-            
             ActivityIndicators.StartActivityIndicator(ActivityIndicator, ContentStack, ActivityStack);
-            
-            #endregion
 
             WebService webService = new WebService();
             try
             {
-                TimeOffRoot timeOfDetailsEventsList = await webService.GetTimeOff();
+                TimeOffRoot timeOffRoot = await webService.GetTimeOff();
 
                 // When Success is false, the list keeps whatever it showed before.
-                if (timeOfDetailsEventsList.Success)
+                if (timeOffRoot.Success)
                 {
-                    TimeOffRequestList.ItemsSource = timeOfDetailsEventsList.Data.DetailEvents;
+                    TimeOffRequestList.ItemsSource = timeOffRoot.Data.DetailEvents;
                 }
             }
             catch (Exception ex)
             {
-                #region
-                
                 var crashes = new AppCenterExceptionHandler(ex);
                 crashes.Save();
-                
-                #endregion
             }
-
-            #region
 
             // This runs after both success and a caught exception, so the overlay and the
             // pull-to-refresh spinner always clear.
             ActivityIndicators.StopActivityIndicator(ActivityIndicator, ContentStack, ActivityStack);
             TimeOffRequestList.EndRefresh();
-            
-            #endregion
         }
     }
 }
