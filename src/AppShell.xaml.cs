@@ -153,7 +153,7 @@ namespace QUAVILIO.Products.Mobile
 
             // The worksheet appears only when NumericBuildVersion exceeds 500000000. When unset it
             // reads 0, so it stays hidden. It reuses the info icon and the about style.
-            if (Preferences.Get("NumericBuildVersion", 0) > 500000000)
+            if (Preferences.Get("NumericBuildVersion", 0) > Constants.Versions.PTOMinimum)
                 AddShellContent("TimeOffWorksheet", AppResources.ResourceManager.GetString("NavigationTimeOffWorksheet"), "navigationinfo.png", aboutStyle, typeof(TimeOffWorksheet));
         }
 

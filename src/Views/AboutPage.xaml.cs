@@ -59,12 +59,12 @@ namespace QUAVILIO.Products.Mobile.Views
 
             // A missing Role preference and any unknown value both fall back to the agent edition.
             // Only 200 selects the supervisor edition.
-            switch (Preferences.Get("Role", 100))
+            switch (Preferences.Get("Role", (int)Constants.RoleNumber.Agent))
             {
-                case 100:
+                case (int)Constants.RoleNumber.Agent:
                     Edition.Text = AppResources.AboutAgent;
                     break;
-                case 200:
+                case (int)Constants.RoleNumber.Supervisor:
                     Edition.Text = AppResources.AboutSupervisor;
                     break;
                 default:
@@ -78,7 +78,7 @@ namespace QUAVILIO.Products.Mobile.Views
 
             // A build number at or below this threshold leaves the stored placeholder image in
             // place, and no photo request is made.
-            if (Preferences.Get("NumericBuildVersion", 0) > 4261640)
+            if (Preferences.Get("NumericBuildVersion", 0) > Constants.Versions.AgentImageMinimum)
             {
                 GetImage();
             }
@@ -90,7 +90,7 @@ namespace QUAVILIO.Products.Mobile.Views
             {
                 // The edit button is shown only when the build number is 500000000 or higher and
                 // photo upload is enabled.
-                if (Preferences.Get("NumericBuildVersion", 0) >= 500000000)
+                if (Preferences.Get("NumericBuildVersion", 0) >= Constants.Versions.AgentPhotoUploadMinimum)
                 {
                     if (Preferences.Get("EnablePhotoUpload", true))
                     {
@@ -116,7 +116,7 @@ namespace QUAVILIO.Products.Mobile.Views
 
         async void SupportSite_Clicked(object sender, EventArgs e)
         {
-            await Browser.OpenAsync("https://support.example", BrowserLaunchMode.SystemPreferred);
+            await Browser.OpenAsync(Constants.UI.ForumURL, BrowserLaunchMode.SystemPreferred);
         }
 
         async void PrivacyPolicy_Clicked(object sender, EventArgs e)
@@ -147,7 +147,7 @@ namespace QUAVILIO.Products.Mobile.Views
                     AgentTitle.Text = agent.Data.Title;
                     Email.Text = agent.Data.EmailAddress;
                     HireDate.Text = agent.Data.HireDateString;
-                    Role.Text = Preferences.Get("Role", 100) == 200 ? AppResources.AboutSupervisor : AppResources.AboutAgent;
+                    Role.Text = Preferences.Get("Role", (int)Constants.RoleNumber.Agent) == (int)Constants.RoleNumber.Supervisor ? AppResources.AboutSupervisor : AppResources.AboutAgent;
                     LoginTime.Text = agent.Data.LoginTimeString;
                 }
             }

@@ -101,7 +101,7 @@ namespace QUAVILIO.Products.Mobile.Views
         {
             // Submission needs a stored build number above 402000300; when the preference is
             // missing it reads as 0, so the version popup is shown instead.
-            if (Preferences.Get("NumericBuildVersion", 0) > 402000300)
+            if (Preferences.Get("NumericBuildVersion", 0) > Constants.Versions.AbsenteeCheckInMinimum)
             {
                 // ValidateForm shows its own popup on failure, so nothing else is shown here when
                 // it returns false.
@@ -113,9 +113,9 @@ namespace QUAVILIO.Products.Mobile.Views
                     try
                     {
                         // Sends the mapped type id as a string, an empty second value, the typed
-                        // explanation and the fixed code "6". SelectedItem is non-null here
+                        // explanation and the fixed sick/absent status. SelectedItem is non-null here
                         // because ValidateForm returned true first.
-                        var ScheduleCheckinResponse = await webService.PostAgentScheduleCheckin(EventTypes[EventTypePicker.SelectedItem.ToString()].ToString(), string.Empty, Explanation.Text, "6");
+                        var ScheduleCheckinResponse = await webService.PostAgentScheduleCheckin(EventTypes[EventTypePicker.SelectedItem.ToString()].ToString(), string.Empty, Explanation.Text, Constants.CheckInStatus.Sick_Absent);
 
                         if (ScheduleCheckinResponse.Success)
                         {

@@ -104,7 +104,7 @@ namespace QUAVILIO.Products.Mobile.Views
                 AddTile("dashboardinfo.png", (Color)ThemeManager.GetResourceValue("NavigationAbout"), "//AboutPage");
             }
 
-            if (Preferences.Get("NumericBuildVersion", 0) > 500000000)
+            if (Preferences.Get("NumericBuildVersion", 0) > Constants.Versions.PTOMinimum)
             {
                 AddTile("dashboardinfo.png", (Color)ThemeManager.GetResourceValue("NavigationAbout"), "//TimeOffWorksheet");
             }

@@ -61,7 +61,7 @@ namespace QUAVILIO.Products.Mobile.Views
             // Saving only happens when the stored build number is above this threshold. A missing
             // preference reads as 0, so a device with no stored build value always gets the
             // version popup instead.
-            if (Preferences.Get("NumericBuildVersion", 0) > 402000300)
+            if (Preferences.Get("NumericBuildVersion", 0) > Constants.Versions.LateCheckInMinimum)
             {
                 if (ValidateForm())
                 {
@@ -127,7 +127,7 @@ namespace QUAVILIO.Products.Mobile.Views
                     {
                         // The first and last arguments are fixed for this page; only the estimate
                         // and the explanation come from the agent.
-                        ScheduleCheckin scheduleCheckin = await webService.PostAgentScheduleCheckin(string.Empty, lateTimeEstimate, Explanation.Text, "5");
+                        ScheduleCheckin scheduleCheckin = await webService.PostAgentScheduleCheckin(string.Empty, lateTimeEstimate, Explanation.Text, Constants.CheckInStatus.Late);
 
                         string title;
                         string message;

@@ -92,20 +92,20 @@ namespace QUAVILIO.Products.Mobile.Views
                     });
                 }
 
-                if (Preferences.Get("ServiceAddress", "http://community.domain.com") != string.Empty)
-                    ServiceAddress.Text = Preferences.Get("ServiceAddress", "http://community.domain.com");
+                if (Preferences.Get("ServiceAddress", Constants.UI.Settings.ServiceAddress) != string.Empty)
+                    ServiceAddress.Text = Preferences.Get("ServiceAddress", Constants.UI.Settings.ServiceAddress);
                 else
-                    ServiceAddress.Text = "http://community.domain.com";
+                    ServiceAddress.Text = Constants.UI.Settings.ServiceAddress;
 
-                if (Preferences.Get("Site", "/CommunityWebApi") != string.Empty)
-                    Site.Text = Preferences.Get("Site", "/CommunityWebApi");
+                if (Preferences.Get("Site", Constants.UI.Settings.Site) != string.Empty)
+                    Site.Text = Preferences.Get("Site", Constants.UI.Settings.Site);
                 else
-                    Site.Text = "/CommunityWebApi";
+                    Site.Text = Constants.UI.Settings.Site;
 
                 if (Preferences.Get("Port", "0") != "0")
-                    Port.Text = Preferences.Get("Port", "8080");
+                    Port.Text = Preferences.Get("Port", Constants.UI.Settings.Port);
                 else
-                    Port.Text = "8080";
+                    Port.Text = Constants.UI.Settings.Port;
                 if (Preferences.Get("UserName", string.Empty) != string.Empty)
                     UserName.Text = Preferences.Get("UserName", AppResources.ResourceManager.GetString("SettingsUserNameDefault"));
                 else
@@ -114,20 +114,20 @@ namespace QUAVILIO.Products.Mobile.Views
                 if (savedPassword != string.Empty)
                     Password.Text = savedPassword;
                 else
-                    Password.Text = "123456";
+                    Password.Text = Constants.UI.Settings.Password;
 
-                switch (Preferences.Get("NoficationFetchTime", -1))
+                switch (Preferences.Get("NoficationFetchTime", Constants.Config.NoficationFetch.NotConfigured))
                 {
-                    case 0:
+                    case Constants.Config.NoficationFetch.Disabled:
                         IntervalPicker.SelectedItem = AppResources.ResourceManager.GetString("SettingsIntervalDisabled");
                         break;
-                    case 300000:
+                    case Constants.Config.NoficationFetch.FiveMinutes:
                         IntervalPicker.SelectedItem = AppResources.ResourceManager.GetString("SettingsInterval5Minutes");
                         break;
-                    case 600000:
+                    case Constants.Config.NoficationFetch.TenMinutes:
                         IntervalPicker.SelectedItem = AppResources.ResourceManager.GetString("SettingsInterval10Minutes");
                         break;
-                    case 900000:
+                    case Constants.Config.NoficationFetch.FifteenMinutes:
                         IntervalPicker.SelectedItem = AppResources.ResourceManager.GetString("SettingsInterval15Minutes");
                         break;
                     default:
@@ -163,7 +163,7 @@ namespace QUAVILIO.Products.Mobile.Views
                     return;
                 }
 
-                if (ServiceAddress.Text == "http://community.domain.com" || ServiceAddress.Text == string.Empty)
+                if (ServiceAddress.Text == Constants.UI.Settings.ServiceAddress || ServiceAddress.Text == string.Empty)
                     ErrorMessage = BuildError(AppResources.ResourceManager.GetString("AlertMessageServiceAddressInValid"));
                 if (!Uri.IsWellFormedUriString(ServiceAddress.Text, UriKind.Absolute))
                     ErrorMessage = BuildError(AppResources.ResourceManager.GetString("AlertMessageServiceAddressHttp"));
@@ -187,18 +187,18 @@ namespace QUAVILIO.Products.Mobile.Views
                     await SecureStorage.SetAsync("Password", Password.Text);
                     Preferences.Remove("Password");
                     if ((string)IntervalPicker.SelectedItem == AppResources.ResourceManager.GetString("SettingsIntervalDisabled"))
-                        Preferences.Set("NoficationFetchTime", 0);
+                        Preferences.Set("NoficationFetchTime", Constants.Config.NoficationFetch.Disabled);
                     else if ((string)IntervalPicker.SelectedItem == AppResources.ResourceManager.GetString("SettingsInterval5Minutes"))
-                        Preferences.Set("NoficationFetchTime", 300000);
+                        Preferences.Set("NoficationFetchTime", Constants.Config.NoficationFetch.FiveMinutes);
                     else if ((string)IntervalPicker.SelectedItem == AppResources.ResourceManager.GetString("SettingsInterval10Minutes"))
-                        Preferences.Set("NoficationFetchTime", 600000);
+                        Preferences.Set("NoficationFetchTime", Constants.Config.NoficationFetch.TenMinutes);
                     else if ((string)IntervalPicker.SelectedItem == AppResources.ResourceManager.GetString("SettingsInterval15Minutes"))
-                        Preferences.Set("NoficationFetchTime", 900000);
+                        Preferences.Set("NoficationFetchTime", Constants.Config.NoficationFetch.FifteenMinutes);
                     else
-                        Preferences.Set("NoficationFetchTime", 0);
+                        Preferences.Set("NoficationFetchTime", Constants.Config.NoficationFetch.Disabled);
                     if (Device.RuntimePlatform == Device.iOS)
                     {
-                        DependencyService.Get<IFetchIntervalSetter>().SetInterval(Preferences.Get("NoficationFetchTime", 0));
+                        DependencyService.Get<IFetchIntervalSetter>().SetInterval(Preferences.Get("NoficationFetchTime", Constants.Config.NoficationFetch.Disabled));
                     }
                     if (DarkTheme.IsToggled)
                         ThemeManager.ChangeTheme(ThemeManager.Themes.Dark);
@@ -291,7 +291,7 @@ namespace QUAVILIO.Products.Mobile.Views
                                 {
                                     string qrCodeResult = result.Text.Trim();
                                     var splitResult = qrCodeResult.Split('|');
-                                    if (qrCodeResult.StartsWith("QUAVILIOCommunityMobileAppConfig") && qrCodeResult.EndsWith("QUAVILIOCommunityMobileAppConfig") && splitResult.Length > 4)
+                                    if (qrCodeResult.StartsWith(Constants.Config.QRHeaderFooter) && qrCodeResult.EndsWith(Constants.Config.QRHeaderFooter) && splitResult.Length > 4)
                                     {
                                         ServiceAddress.Text = splitResult[1];
                                         Site.Text = splitResult[2];

@@ -84,7 +84,7 @@ namespace QUAVILIO.Products.Mobile.Views
 
 
                             // GET ACCRUAL CALENDAR PERIODS
-                            var calendar = await myWebService.GetPublishedAccrualCalendar(4, activityId);
+                            var calendar = await myWebService.GetPublishedAccrualCalendar(Constants.PTO.PublishedAccrualCalendarListOptions.AccrualPeriodsList, activityId);
 
                             if (calendar.Success)
                             {
@@ -107,7 +107,7 @@ namespace QUAVILIO.Products.Mobile.Views
                                         // derived here, not read from the period data.
                                         CalendarEnd.Text = DateTime.Parse(calenderStart).AddYears(1).AddDays(-1).ToString("dd MMM yyyy");
 
-                                        var calendarPeriod = await myWebService.GetPublishedAccrualCalendar(0, activityId, calenderStart);
+                                        var calendarPeriod = await myWebService.GetPublishedAccrualCalendar(Constants.PTO.PublishedAccrualCalendarListOptions.TotalsByActivity, activityId, calenderStart);
 
 
 
@@ -165,7 +165,7 @@ namespace QUAVILIO.Products.Mobile.Views
 
 
                 // TIME OFF RULE 1
-                var calendarPartition_CalendarPartitionTimeOffRule_TimeOffRuleId1 = await myWebService.GetCalendarPartitionTimeOffRule(2, 1);
+                var calendarPartition_CalendarPartitionTimeOffRule_TimeOffRuleId1 = await myWebService.GetCalendarPartitionTimeOffRule(2, Constants.PTO.TimeOffRules.Blackout);
                 if (calendarPartition_CalendarPartitionTimeOffRule_TimeOffRuleId1.Success)
                 {
                     foreach (CalendarPartitionTimeOffRuleDataRoot ref_TimeOffRuleId1 in calendarPartition_CalendarPartitionTimeOffRule_TimeOffRuleId1.Data)
@@ -194,7 +194,7 @@ namespace QUAVILIO.Products.Mobile.Views
 
 
                 // TIME OFF RULE 2
-                var calendarPartition_CalendarPartitionTimeOffRule_TimeOffRuleId2 = await myWebService.GetCalendarPartitionTimeOffRule(2, 2);
+                var calendarPartition_CalendarPartitionTimeOffRule_TimeOffRuleId2 = await myWebService.GetCalendarPartitionTimeOffRule(2, Constants.PTO.TimeOffRules.Brownout);
                 if (calendarPartition_CalendarPartitionTimeOffRule_TimeOffRuleId2.Success)
                 {
                     foreach (CalendarPartitionTimeOffRuleDataRoot ref_TimeOffRuleId2 in calendarPartition_CalendarPartitionTimeOffRule_TimeOffRuleId2.Data)
@@ -215,7 +215,7 @@ namespace QUAVILIO.Products.Mobile.Views
 
 
                 // TIME OFF RULE 3
-                var calendarPartition_CalendarPartitionTimeOffRule_TimeOffRuleId3 = await myWebService.GetCalendarPartitionTimeOffRule(2, 3);
+                var calendarPartition_CalendarPartitionTimeOffRule_TimeOffRuleId3 = await myWebService.GetCalendarPartitionTimeOffRule(2, Constants.PTO.TimeOffRules.MinimumRequest);
                 if (calendarPartition_CalendarPartitionTimeOffRule_TimeOffRuleId3.Success)
                 {
                     foreach (CalendarPartitionTimeOffRuleDataRoot ref_TimeOffRuleId3 in calendarPartition_CalendarPartitionTimeOffRule_TimeOffRuleId3.Data)
