@@ -31,7 +31,7 @@ namespace QUAVILIO.Products.Mobile.Views
 
         }
 
-        private async void OnLogin(object sender, System.EventArgs e)
+        private async void CommandButton_Clicked(object sender, System.EventArgs e)
         {
             // Pops the topmost popup, which is this one only if nothing was pushed above it.
             await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAsync(true);

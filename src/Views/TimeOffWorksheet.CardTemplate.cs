@@ -13,8 +13,8 @@ namespace QUAVILIO.Products.Mobile.Views
         /// </summary>
         internal object LoadDataTemplate()
         {
-            Frame fr = new Frame();
-            fr.SetDynamicResource(VisualElement.StyleProperty, "frameSection");
+            Frame frame = new Frame();
+            frame.SetDynamicResource(VisualElement.StyleProperty, "frameSection");
 
             // Seven Auto rows match the six label/value pairs plus the closing sentence; adding a
             // line means adding a row here too. Columns split 80/20, so the value column is narrow
@@ -30,98 +30,98 @@ namespace QUAVILIO.Products.Mobile.Views
 
             // The one-pixel RowSpacing on a page-coloured grid shows through between these tinted
             // labels, which is what draws the separators.
-            Label lbl1 = new Label() { Padding = new Thickness(5), BackgroundColor = FindColorResource("RoundedViewBackGroundColor"), Text = "Available PTO Hours:" };
-            Grid.SetRow(lbl1, 0);
-            Grid.SetColumn(lbl1, 0);
-            grid.Children.Add(lbl1);
+            Label availableCaption = new Label() { Padding = new Thickness(5), BackgroundColor = FindColorResource("RoundedViewBackGroundColor"), Text = "Available PTO Hours:" };
+            Grid.SetRow(availableCaption, 0);
+            Grid.SetColumn(availableCaption, 0);
+            grid.Children.Add(availableCaption);
 
-            Label lbl2 = new Label() { Padding = new Thickness(5), BackgroundColor = FindColorResource("RoundedViewBackGroundColor"), HorizontalTextAlignment = TextAlignment.End };
-            Grid.SetRow(lbl2, 0);
-            Grid.SetColumn(lbl2, 1);
-            lbl2.SetBinding(Label.TextProperty, new Binding { StringFormat = "{0:0.00}", Path = "AvailablePTOHours" });
-            grid.Children.Add(lbl2);
+            Label availableValue = new Label() { Padding = new Thickness(5), BackgroundColor = FindColorResource("RoundedViewBackGroundColor"), HorizontalTextAlignment = TextAlignment.End };
+            Grid.SetRow(availableValue, 0);
+            Grid.SetColumn(availableValue, 1);
+            availableValue.SetBinding(Label.TextProperty, new Binding { StringFormat = "{0:0.00}", Path = "AvailablePTOHours" });
+            grid.Children.Add(availableValue);
 
-            Label lbl3 = new Label() { Padding = new Thickness(5), BackgroundColor = FindColorResource("RoundedViewBackGroundColor"), Text = "Total Scheduled Hours:" };
-            Grid.SetRow(lbl3, 1);
-            Grid.SetColumn(lbl3, 0);
-            grid.Children.Add(lbl3);
+            Label scheduledCaption = new Label() { Padding = new Thickness(5), BackgroundColor = FindColorResource("RoundedViewBackGroundColor"), Text = "Total Scheduled Hours:" };
+            Grid.SetRow(scheduledCaption, 1);
+            Grid.SetColumn(scheduledCaption, 0);
+            grid.Children.Add(scheduledCaption);
 
-            Label lbl4 = new Label() { Padding = new Thickness(5), BackgroundColor = FindColorResource("RoundedViewBackGroundColor"), HorizontalTextAlignment = TextAlignment.End };
-            Grid.SetRow(lbl4, 1);
-            Grid.SetColumn(lbl4, 1);
-            lbl4.SetBinding(Label.TextProperty, new Binding { StringFormat = "{0:0.00}", Path = "TotalScheduledHours" });
-            grid.Children.Add(lbl4);
+            Label scheduledValue = new Label() { Padding = new Thickness(5), BackgroundColor = FindColorResource("RoundedViewBackGroundColor"), HorizontalTextAlignment = TextAlignment.End };
+            Grid.SetRow(scheduledValue, 1);
+            Grid.SetColumn(scheduledValue, 1);
+            scheduledValue.SetBinding(Label.TextProperty, new Binding { StringFormat = "{0:0.00}", Path = "TotalScheduledHours" });
+            grid.Children.Add(scheduledValue);
 
-            Label lbl5 = new Label() { Padding = new Thickness(5), BackgroundColor = FindColorResource("RoundedViewBackGroundColor"), Text = "Bid Hours Already Committed:" };
-            Grid.SetRow(lbl5, 2);
-            Grid.SetColumn(lbl5, 0);
-            grid.Children.Add(lbl5);
+            Label committedCaption = new Label() { Padding = new Thickness(5), BackgroundColor = FindColorResource("RoundedViewBackGroundColor"), Text = "Bid Hours Already Committed:" };
+            Grid.SetRow(committedCaption, 2);
+            Grid.SetColumn(committedCaption, 0);
+            grid.Children.Add(committedCaption);
 
-            Label lbl6 = new Label() { Padding = new Thickness(5), BackgroundColor = FindColorResource("RoundedViewBackGroundColor"), HorizontalTextAlignment = TextAlignment.End };
-            Grid.SetRow(lbl6, 2);
-            Grid.SetColumn(lbl6, 1);
-            lbl6.SetBinding(Label.TextProperty, new Binding { StringFormat = "{0:0.00}", Path = "HoursBid" });
-            grid.Children.Add(lbl6);
+            Label committedValue = new Label() { Padding = new Thickness(5), BackgroundColor = FindColorResource("RoundedViewBackGroundColor"), HorizontalTextAlignment = TextAlignment.End };
+            Grid.SetRow(committedValue, 2);
+            Grid.SetColumn(committedValue, 1);
+            committedValue.SetBinding(Label.TextProperty, new Binding { StringFormat = "{0:0.00}", Path = "HoursBid" });
+            grid.Children.Add(committedValue);
 
             // This caption wraps because it is the longest text and shares the 80% column with the
             // others.
-            Label lbl7 = new Label() { Padding = new Thickness(5), BackgroundColor = FindColorResource("RoundedViewBackGroundColor"), Text = "Hours Bid (Not Committed) By Higher-Ranking Participants:", LineBreakMode = LineBreakMode.WordWrap };
-            Grid.SetRow(lbl7, 3);
-            Grid.SetColumn(lbl7, 0);
-            grid.Children.Add(lbl7);
+            Label notCommittedCaption = new Label() { Padding = new Thickness(5), BackgroundColor = FindColorResource("RoundedViewBackGroundColor"), Text = "Hours Bid (Not Committed) By Higher-Ranking Participants:", LineBreakMode = LineBreakMode.WordWrap };
+            Grid.SetRow(notCommittedCaption, 3);
+            Grid.SetColumn(notCommittedCaption, 0);
+            grid.Children.Add(notCommittedCaption);
 
-            Label lbl8 = new Label() { Padding = new Thickness(5), BackgroundColor = FindColorResource("RoundedViewBackGroundColor"), HorizontalTextAlignment = TextAlignment.End };
-            Grid.SetRow(lbl8, 3);
-            Grid.SetColumn(lbl8, 1);
+            Label notCommittedValue = new Label() { Padding = new Thickness(5), BackgroundColor = FindColorResource("RoundedViewBackGroundColor"), HorizontalTextAlignment = TextAlignment.End };
+            Grid.SetRow(notCommittedValue, 3);
+            Grid.SetColumn(notCommittedValue, 1);
             // The caption in row 3 speaks of uncommitted bids while this binds
             // BidHoursAlreadyCommitted; row 2 binds HoursBid beside the committed caption.
-            lbl8.SetBinding(Label.TextProperty, new Binding { StringFormat = "{0:0.00}", Path = "BidHoursAlreadyCommitted" });
-            grid.Children.Add(lbl8);
+            notCommittedValue.SetBinding(Label.TextProperty, new Binding { StringFormat = "{0:0.00}", Path = "BidHoursAlreadyCommitted" });
+            grid.Children.Add(notCommittedValue);
 
-            Label lbl9 = new Label() { Padding = new Thickness(5), BackgroundColor = FindColorResource("RoundedViewBackGroundColor"), Text = "Likely Remaining Hours Of PTO:" };
-            Grid.SetRow(lbl9, 4);
-            Grid.SetColumn(lbl9, 0);
-            grid.Children.Add(lbl9);
+            Label remainingCaption = new Label() { Padding = new Thickness(5), BackgroundColor = FindColorResource("RoundedViewBackGroundColor"), Text = "Likely Remaining Hours Of PTO:" };
+            Grid.SetRow(remainingCaption, 4);
+            Grid.SetColumn(remainingCaption, 0);
+            grid.Children.Add(remainingCaption);
 
-            Label lbl10 = new Label() { Padding = new Thickness(5), BackgroundColor = FindColorResource("RoundedViewBackGroundColor"), HorizontalTextAlignment = TextAlignment.End };
-            Grid.SetRow(lbl10, 4);
-            Grid.SetColumn(lbl10, 1);
-            lbl10.SetBinding(Label.TextProperty, new Binding { StringFormat = "{0:0.00}", Path = "LikelyRemainingHours" });
-            grid.Children.Add(lbl10);
+            Label remainingValue = new Label() { Padding = new Thickness(5), BackgroundColor = FindColorResource("RoundedViewBackGroundColor"), HorizontalTextAlignment = TextAlignment.End };
+            Grid.SetRow(remainingValue, 4);
+            Grid.SetColumn(remainingValue, 1);
+            remainingValue.SetBinding(Label.TextProperty, new Binding { StringFormat = "{0:0.00}", Path = "LikelyRemainingHours" });
+            grid.Children.Add(remainingValue);
 
-            Label lbl11 = new Label() { Padding = new Thickness(5), BackgroundColor = FindColorResource("RoundedViewBackGroundColor"), Text = "Your Calculated Likelihood Score:" };
-            Grid.SetRow(lbl11, 5);
-            Grid.SetColumn(lbl11, 0);
-            grid.Children.Add(lbl11);
+            Label likelihoodCaption = new Label() { Padding = new Thickness(5), BackgroundColor = FindColorResource("RoundedViewBackGroundColor"), Text = "Your Calculated Likelihood Score:" };
+            Grid.SetRow(likelihoodCaption, 5);
+            Grid.SetColumn(likelihoodCaption, 0);
+            grid.Children.Add(likelihoodCaption);
 
-            Label lbl12 = new Label() { Padding = new Thickness(5), BackgroundColor = FindColorResource("RoundedViewBackGroundColor"), HorizontalTextAlignment = TextAlignment.End };
-            Grid.SetRow(lbl12, 5);
-            Grid.SetColumn(lbl12, 1);
+            Label likelihoodValue = new Label() { Padding = new Thickness(5), BackgroundColor = FindColorResource("RoundedViewBackGroundColor"), HorizontalTextAlignment = TextAlignment.End };
+            Grid.SetRow(likelihoodValue, 5);
+            Grid.SetColumn(likelihoodValue, 1);
             // The score takes three decimals, unlike the two used for hours, and its colour
             // follows the same LikelihoodPartitionColor as the sentence below, so both change
             // together.
-            lbl12.SetBinding(Label.TextProperty, new Binding { StringFormat = "{0:0.000}", Path = "CalculatedLikelihood" });
-            lbl12.SetBinding(Label.TextColorProperty, new Binding { Path = "LikelihoodPartitionColor" });
-            grid.Children.Add(lbl12);
+            likelihoodValue.SetBinding(Label.TextProperty, new Binding { StringFormat = "{0:0.000}", Path = "CalculatedLikelihood" });
+            likelihoodValue.SetBinding(Label.TextColorProperty, new Binding { Path = "LikelihoodPartitionColor" });
+            grid.Children.Add(likelihoodValue);
 
             // The sentence spans both columns and has no padding, unlike the rows above.
-            Label lbl13 = new Label() { LineBreakMode = LineBreakMode.WordWrap, BackgroundColor = FindColorResource("RoundedViewBackGroundColor") };
-            Grid.SetRow(lbl13, 6);
-            Grid.SetColumnSpan(lbl13, 2);
-            FormattedString fs = new FormattedString();
-            fs.Spans.Add(new Span { Text = "Based On This Data, You Are " });
+            Label verdictLabel = new Label() { LineBreakMode = LineBreakMode.WordWrap, BackgroundColor = FindColorResource("RoundedViewBackGroundColor") };
+            Grid.SetRow(verdictLabel, 6);
+            Grid.SetColumnSpan(verdictLabel, 2);
+            FormattedString verdict = new FormattedString();
+            verdict.Spans.Add(new Span { Text = "Based On This Data, You Are " });
             // Only the middle span is bound; the fixed text on both sides assumes
             // LikelihoodPartitionVerbiage fits "You Are ... To Have".
-            Span spanSoft = new Span();
-            spanSoft.SetBinding(Span.TextProperty, "LikelihoodPartitionVerbiage");
-            spanSoft.SetBinding(Span.TextColorProperty, "LikelihoodPartitionColor");
-            fs.Spans.Add(spanSoft);
-            fs.Spans.Add(new Span { Text = " To Have Time Off Approved On This Date." });
-            lbl13.FormattedText = fs;
-            grid.Children.Add(lbl13);
+            Span verdictSpan = new Span();
+            verdictSpan.SetBinding(Span.TextProperty, "LikelihoodPartitionVerbiage");
+            verdictSpan.SetBinding(Span.TextColorProperty, "LikelihoodPartitionColor");
+            verdict.Spans.Add(verdictSpan);
+            verdict.Spans.Add(new Span { Text = " To Have Time Off Approved On This Date." });
+            verdictLabel.FormattedText = verdict;
+            grid.Children.Add(verdictLabel);
 
-            fr.Content = grid;
-            return fr;
+            frame.Content = grid;
+            return frame;
         }
 
         /// <summary>
