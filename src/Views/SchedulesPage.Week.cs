@@ -32,13 +32,11 @@ namespace QUAVILIO.Products.Mobile.Views
                     for (int i = 0; i < eventTypeResults.Data.Count; i++)
                     {
                         BoxView colorBox = new BoxView();
-                        {
-                            colorBox.BackgroundColor = eventTypeResults.Data[i].ColorCodeConverted;
-                            // Setting both the requested and minimum size stops the layout from
-                            // shrinking the colour swatch below 20 by 5.
-                            colorBox.WidthRequest = colorBox.MinimumWidthRequest = 20;
-                            colorBox.HeightRequest = colorBox.MinimumHeightRequest = 5;
-                        };
+                        colorBox.BackgroundColor = eventTypeResults.Data[i].ColorCodeConverted;
+                        // Setting both the requested and minimum size stops the layout from
+                        // shrinking the colour swatch below 20 by 5.
+                        colorBox.WidthRequest = colorBox.MinimumWidthRequest = 20;
+                        colorBox.HeightRequest = colorBox.MinimumHeightRequest = 5;
 
                         var lblLabel = new Label()
                         {
@@ -57,7 +55,7 @@ namespace QUAVILIO.Products.Mobile.Views
                         // repeats the legend items.
                         LegendStack.Children.Add(legendHorizontalStackLayout);
                     }
-                };
+                }
             }
             catch (Exception ex)
             {
@@ -348,12 +346,11 @@ namespace QUAVILIO.Products.Mobile.Views
             // of the day get a line. The last one sits at x = 24 * adherenceHourWidth.
             for (int i = 1; i <= 25; i++)
             {
-                var hourDivider = new BoxView();
-
+                var hourDivider = new BoxView
                 {
-                    hourDivider.BackgroundColor = (Color)ThemeManager.GetResourceValue("ScheduleDividerColor");
-                    hourDivider.WidthRequest = adherenceDividerWidth;
-                }
+                    BackgroundColor = (Color)ThemeManager.GetResourceValue("ScheduleDividerColor"),
+                    WidthRequest = adherenceDividerWidth
+                };
 
                 // Each divider spans adherenceTotalHeight, covering both the label row and the
                 // boxes beneath it.
@@ -374,14 +371,13 @@ namespace QUAVILIO.Products.Mobile.Views
             // The index runs 0 to 23, so the case for 24 and the default branch are never reached.
             for (int i = 0; i < 24; i++)
             {
-                var lblHour = new Label();
-
+                var lblHour = new Label
                 {
-                    lblHour.WidthRequest = adherenceHourWidth;
-                    lblHour.FontSize = adherenceLabelFontSize;
-                    lblHour.HorizontalOptions = LayoutOptions.CenterAndExpand;
-                    lblHour.HorizontalTextAlignment = Xamarin.Forms.TextAlignment.Center;
-                }
+                    WidthRequest = adherenceHourWidth,
+                    FontSize = adherenceLabelFontSize,
+                    HorizontalOptions = LayoutOptions.CenterAndExpand,
+                    HorizontalTextAlignment = TextAlignment.Center
+                };
 
                 switch (i)
                 {
