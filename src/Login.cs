@@ -186,8 +186,8 @@ namespace QUAVILIO.Products.Mobile
 									switch (Device.RuntimePlatform)
 									{
 										// we only plan to support Android and iOS
-										case "Android":
-										case "iOS":
+										case Device.Android:
+										case Device.iOS:
 											// but only if the AssemblyVersion is > 404000000
 											if (Preferences.Get("NumericBuildVersion", 0) > Constants.Versions.PushDeviceMinimum)
 											{
@@ -300,11 +300,11 @@ namespace QUAVILIO.Products.Mobile
 				string targetAlertForBody = "";
                 switch (Device.RuntimePlatform)
                 {
-                    case "Android":
+                    case Device.Android:
                         targetAlertForTitle = "title";
                         targetAlertForBody = "body";
                         break;
-                    case "iOS":
+                    case Device.iOS:
                         targetAlertForTitle = "aps.alert.title";
                         targetAlertForBody = "aps.alert.body";
                         break;

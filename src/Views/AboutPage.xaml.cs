@@ -86,7 +86,7 @@ namespace QUAVILIO.Products.Mobile.Views
             {
                 AgentImage.Source = "settingsnouserphoto";
             }
-            if (Device.RuntimePlatform != "UWP")
+            if (Device.RuntimePlatform != Device.UWP)
             {
                 // The edit button is shown only when the build number is 500000000 or higher and
                 // photo upload is enabled.
