@@ -147,11 +147,11 @@ namespace QUAVILIO.Products.Mobile.Models
 				// name with trailing spaces gets the default image.
 				switch (ReviewStatusName)
 				{
-					case "Pending":
+					case Constants.TimeOffStatus.Pending:
 						return "buttonquestion.png";
-					case "Approved":
+					case Constants.TimeOffStatus.Approved:
 						return "buttonsave.png";
-					case "Denied":
+					case Constants.TimeOffStatus.Denied:
 						return "buttoncancel.png";
 					// Unknown or empty status names show the same question icon as Pending.
 					default:
@@ -168,13 +168,13 @@ namespace QUAVILIO.Products.Mobile.Models
 				// on its matching background colour.
 				switch (ReviewStatusName)
 				{
-					case "Pending":
+					case Constants.TimeOffStatus.Pending:
 						// The cast throws if the theme resource is missing or is not a
 						// Xamarin.Forms.Color.
 						return (Xamarin.Forms.Color)ThemeManager.GetResourceValue("QUAVILIOOrange");
-					case "Approved":
+					case Constants.TimeOffStatus.Approved:
 						return (Xamarin.Forms.Color)ThemeManager.GetResourceValue("SaveColorBackground");
-					case "Denied":
+					case Constants.TimeOffStatus.Denied:
 						return (Xamarin.Forms.Color)ThemeManager.GetResourceValue("CancelColorBackground");
 					// Unknown or empty status names fall back to the Pending colour.
 					default:

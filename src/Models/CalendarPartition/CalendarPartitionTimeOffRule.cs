@@ -55,11 +55,11 @@ namespace QUAVILIO.Products.Mobile.Models.CalendarPartition
             {
                 switch (TimeOffRuleId)
                 {
-                    case 1:
+                    case Constants.PTO.TimeOffRules.Blackout:
                         return Color.FromHex("000000");
-                    case 2:
+                    case Constants.PTO.TimeOffRules.Brownout:
                         return Color.FromHex("A05000");
-                    case 3:
+                    case Constants.PTO.TimeOffRules.MinimumRequest:
                         return Color.FromHex("92019C");
                     // Any id other than 1, 2 or 3, including the 0 left when the field is absent,
                     // gives Transparent, so such a rule shows no colour.
